@@ -28,6 +28,8 @@ namespace BridaVio
         }
 
 
+        delegate IPHostEntry GetHostEntryHandler( string hostNameOrAddress );
+
         /// <summary>
         /// Resolves a device name to an address text. A literal IP comes back unchanged. The other
         /// results are a cached answer from the unknownIP folder, the next "unbekannt" marker for a

@@ -176,7 +176,7 @@ public partial class MainWindow :Window {
 			procStartInfo.CreateNoWindow = true;
 			procStartInfo.UseShellExecute = false;
 			procStartInfo.FileName = owndir + "\\BridaVioHelper.exe";
-			string arguments = (pfad);
+			string arguments = "\"" + pfad + "\"";
 			if (gl_LegacyMode) {
 				arguments += " legacymode";
 			}
@@ -207,7 +207,7 @@ public partial class MainWindow :Window {
 				File.Delete(pfad + "\\temp\\_paused.flag");
 			}
 			if (!File.Exists(pfad + "\\temp\\_ended.flag")) {
-				_ = File.Create(pfad + "\\temp\\_ended.flag");
+				File.Create(pfad + "\\temp\\_ended.flag").Close();
 			}
 		}
 		catch (Exception) {
@@ -336,7 +336,7 @@ public partial class MainWindow :Window {
 								procStartInfo.UseShellExecute = false;
 								procStartInfo.FileName = "cmd.exe";
 								procStartInfo.WindowStyle = ProcessWindowStyle.Normal;
-								arguments = "/c ping -4 -n 1 -a -w 1000 " + AddedObjects[i] + " >" + pfad + "\\temp\\" + AddedObjects[i] + ".name";
+								arguments = "/c ping -4 -n 1 -a -w 1000 " + AddedObjects[i] + " >\"" + pfad + "\\temp\\" + AddedObjects[i] + ".name\"";
 								procStartInfo.Arguments = arguments;
 								proc.Start();
 							}
@@ -397,7 +397,7 @@ public partial class MainWindow :Window {
 			procStartInfo.WindowStyle = ProcessWindowStyle.Normal;
 			// Not waited on, so arp.txt can still be missing or incomplete when
 			// ReadMacAddressesFromArp runs. Read errors there are swallowed.
-			arguments = "/c arp -a >" + pfad + "\\temp\\arp.txt";
+			arguments = "/c arp -a >\"" + pfad + "\\temp\\arp.txt\"";
 			procStartInfo.Arguments = arguments;
 			proc.Start();
 		}
@@ -908,6 +908,24 @@ public partial class MainWindow :Window {
 			}
 		}
 		gl_DialogBoxIsOpened = false;
+	}
+
+	/// <summary>
+	/// The subnet's broadcast address, (ip AND mask) OR (NOT mask). Null when ip or mask is no IPv4
+	/// address; IsSafeForCommandLine refuses null.
+	/// </summary>
+	string Broadcastadresse_Ermitteln(string ip, string mask) {
+		IPAddress ipAddress, maskAddress;
+		if (!IPAddress.TryParse(ip, out ipAddress) || !IPAddress.TryParse(mask.Trim(), out maskAddress)
+			|| ipAddress.AddressFamily != AddressFamily.InterNetwork || maskAddress.AddressFamily != AddressFamily.InterNetwork) {
+			return null;
+		}
+		byte[] address = ipAddress.GetAddressBytes();
+		byte[] maskBytes = maskAddress.GetAddressBytes();
+		for (int i = 0; i < 4; i++) {
+			address[i] = (byte)((address[i] & maskBytes[i]) | ~maskBytes[i]);
+		}
+		return new IPAddress(address).ToString();
 	}
 
 	string Hostname_zu_IP(string Hostname) {

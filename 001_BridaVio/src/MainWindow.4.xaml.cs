@@ -274,6 +274,76 @@ namespace BridaVio
             return strTemp;
         }
 
+        /// <summary>
+        /// Puts the texts of gl_language on the fixed captions, column headers, menus and tooltips.
+        /// ButtonFilter's Content holds the filter state and is left alone.
+        /// </summary>
+        public void SetLanguage()
+        {
+            CheckBoxSnapshot.Content = gls("Snapshot erstellen alle                Sekunden");
+            HeaderName.Content = gls("Objekt");
+            HeaderBeschreibung.Content = gls("Beschreibung");
+            HeaderIP.Content = gls("IP-Adresse");
+            HeaderMac.Content = gls("Mac-Adresse");
+            HeaderVendor.Content = gls("Hersteller");
+            HeaderZugriffszeit.Content = gls("Antwortzeit");
+            HeaderStatus.Content = gls("Status");
+            ButtonObjects.Content = gls("Objekte:");
+            ButtonResponse.Content = gls("Erreichbar:");
+            ButtonNoResponse.Content = gls("Nicht erreichbar:");
+            ButtonSelected.Content = gls("Markiert:");
+            ButtonLogFile.Content = gls("Logdatei");
+            ButtonPause.Content = pause ? gls("Fortsetzen") : gls("Pause");
+            LabelAngehalten.Content = gls("- angehalten -");
+            ButtonCancelScan.Content = gls("Scan beenden");
+            ButtonOpen.Content = gls(" Öffnen...");
+            hinzufuegen.Content = gls("Hinzufügen");
+            loeschen.Content = gls("Löschen");
+
+            ImageNeuesGeraet.ToolTip = gls("Objekte hinzufügen");
+            ImageMinusAuswahl.ToolTip = gls("Markierte Objekte entfernen");
+            ImageDeleteAll.ToolTip = gls("Alle Objekte entfernen");
+            ImageEditObject.ToolTip = gls("Objekt bearbeiten");
+            ImageDiscoverMacs.ToolTip = gls("Mac-Adressen ermitteln (nur im eigenen Subnetz)");
+            ImageDeleteRed.ToolTip = gls("Alle roten Objekte entfernen");
+            ImageDeleteGreen.ToolTip = gls("Alle grünen Objekte entfernen");
+            ImageSnapshotNow.ToolTip = gls("Snapshot jetzt erstellen");
+            ImageSound.ToolTip = gls("Ton ist an");
+            ImageNoSound.ToolTip = gls("Ton ist ausgeschaltet");
+            ImagePoints.ToolTip = gls("Mehr");
+            ImageUnmark.ToolTip = gls("Markierung entfernen");
+            ImageTcp.ToolTip = gls("TCP PortCheck Kommandozeile");
+            ImageSave.ToolTip = gls("Konfiguration speichern");
+            ButtonPlus.ToolTip = gls("Schrift größer");
+            ButtonMinus.ToolTip = gls("Schrift kleiner");
+            ButtonFilter.ToolTip = gls("Filter anwenden. | für Oder-Verknüpfung");
+
+            MenuItemPing.Header = gls("Ping ausführen (Kommandozeile)");
+            MenuItemTraceroute.Header = gls("Traceroute ausführen (Kommandozeile)");
+            MenuItemPathping.Header = gls("Pathping ausführen (Kommandozeile)");
+            MenuItemMonitorStatus.Header = gls("PingMonitor erstellen (Nachricht bei Statusänderung)");
+            MenuItemMonitorAntwort.Header = gls("PingMonitor erstellen (Nachricht bei Antwort)");
+            MenuItemMonitorAusfall.Header = gls("PingMonitor erstellen (Nachricht bei Ausfall)");
+            MenuItemMonitorLoeschen.Header = gls("PingMonitor löschen");
+            MenuItemPortCheck.Header = gls("PortCheck auf Objekt(e)...");
+            MenuItemPortCheckImportant.Header = gls("PortCheck auf Objekt(e) - wichtige Ports");
+            MenuItemRdp.Header = gls("RDP auf Objekt(e)");
+            MenuItemHttp.Header = gls("HTTP auf Objekt(e)");
+            MenuItemHttps.Header = gls("HTTPS auf Objekt(e)");
+            MenuItemPuttySsh.Header = gls("PuTTY (SSH) auf Objekt(e)");
+            MenuItemPuttyTelnet.Header = gls("PuTTY (Telnet) auf Objekt(e)");
+            MenuItemWol.Header = gls("Computer aufwecken (Wake-On-LAN)...");
+            MenuItemShutdown.Header = gls("Computer herunterfahren (Shutdown)...");
+            MenuItemCancelShutdown.Header = gls("Herunterfahren abbrechen");
+            MenuItemEigenschaften.Header = gls("Eigenschaften");
+            MenuItemSelectLanguage.Header = gls("Sprache ändern...");
+            MenuItemLegacy.Header = gls("Im Legacy-Modus ausführen");
+            MenuItemHelp.Header = gls("BridaVio Hilfe");
+            MenuItemMoreTools.Header = gls("_Weitere Tools...");
+            MenuItemImprovement.Header = gls("Verbesserungsvorschlag...");
+            MenuItemAbout.Header = gls("_Über BridaVio...");
+        }
+
         private void MoreSelectLanguage_Click(object sender, RoutedEventArgs e)
         {
             // Sprachauswahl

@@ -172,7 +172,7 @@ namespace BridaVio
 								// anlegen
 								if (System.IO.File.Exists(pfad + "\\temp\\_resolvingnames.flag") == false)
 								{
-									System.IO.File.Create(pfad + "\\temp\\_resolvingnames.flag");
+									System.IO.File.Create(pfad + "\\temp\\_resolvingnames.flag").Close();
 								}
 								// Hostnamen ueberpruefen (DNS-Query)
 								ResolveNames();
@@ -516,7 +516,7 @@ namespace BridaVio
 
 					if (gl_BridaVioDisplayIsRunning == true)
 					{
-						WriteFile(localappdata + "\\temp\\StatusGreen\\" + all_files.Name + ".txt", all_files.Name + " (" + beschreibung + ")");
+						WriteFile(localappdata + "\\temp\\StatusGreen\\" + all_files.Name + ".txt", antwortzeit);
 						DeleteFile(localappdata + "\\temp\\StatusRed\\" + all_files.Name + ".txt");
 					}
 				}
@@ -600,6 +600,13 @@ namespace BridaVio
 		} // <-- ende private void DisplayObjects
 
 
+		// Anzahl der Objekt-Dateien, so gezaehlt wie im taktgeber_tick (der Filter zaehlt nicht)
+		private int GetDevicesCountFromFilesystem()
+		{
+			return folder.GetFiles().Length;
+		}
+
+
 
 		// Hilfsfunktion: die Antwortdateien (Ping) öffnen, lesen, im Anschluss wieder löschen:
 		private string PingAntwortDateienLesen(string fileName)
@@ -633,7 +640,7 @@ namespace BridaVio
 						farbe = "LIGHTGREEN";
 						pos = content.IndexOf("Zeit");
 						if (pos < 0) pos = content.IndexOf("time");
-						pos2 = content.IndexOf("ms");
+						pos2 = content.IndexOf("ms", pos + 1);
 						antwortzeit = content.Substring(pos + 4, pos2 - pos - 2);
 						antwortzeit = antwortzeit.Replace("=", "  ");
 					}
@@ -1061,7 +1068,8 @@ namespace BridaVio
 
 
 
-		private string SnapshotErstellen()
+		// name begins the file's name: "Snapshot", or "History" before a received configuration
+		public string SnapshotErstellen(string name = "Snapshot")
 		{
 			if (pause == true) return "";
 
@@ -1074,7 +1082,7 @@ namespace BridaVio
 			datum = datum.Replace('/', '-');
 			string uhrzeit = dt.ToLongTimeString();
 			uhrzeit = uhrzeit.Replace(':', '-');
-			string dateiname = "Snapshot " + datum + " " + uhrzeit + ".txt";
+			string dateiname = name + " " + datum + " " + uhrzeit + ".txt";
 
 			//	  |█PC-01              |█Eingang            |█10.1.21.104    |█            |  42ms|█antwortet
 			//	  |█PC-01              |█Eingang            |█10.1.21.104    |█-           |█    -|█keine Antwort

@@ -273,6 +273,9 @@ namespace BridaVio {
 			if (!Directory.Exists(this.pfad + "\\Options")) {
 				Directory.CreateDirectory(this.pfad + "\\Options");
 			}
+			if (!Directory.Exists(this.pfad + "\\User")) {
+				Directory.CreateDirectory(this.pfad + "\\User");
+			}
 
 			// The green and red status folders are emptied as well, so no status from an earlier
 			// session is shown as current.
@@ -351,7 +354,7 @@ namespace BridaVio {
 				File.Delete(pfad + "\\temp\\_ended.flag");
 			}
 
-			File.Create(pfad + "\\temp\\_running.flag");
+			File.Create(pfad + "\\temp\\_running.flag").Close();
 			// The helper process is started only after _running.flag exists.
 			StartBridaVioHelperExe();
 			gl_OwnMacAddress = GetMacAddress();
@@ -421,6 +424,11 @@ namespace BridaVio {
 			} else {
 				System.Diagnostics.Process.Start("http://www.help-en.example/help.html");
 			}
+		}
+
+		// removes blanks, tabs, LF (10) and CR (13)
+		string TrimBlankTab1013(string text) {
+			return text.Replace(" ", "").Replace("\t", "").Replace("\n", "").Replace("\r", "");
 		}
 
 		private void InsertFromClipboard() {
