@@ -23,12 +23,12 @@ namespace BridaVio.Tests
             mainProgram = Process.Start(fake, "120");
         }
 
-        public string File_(string relative) => Path.Combine(DataFolder, relative.Replace('\\', '/'));
+        public string PathOf(string relative) => Path.Combine(DataFolder, relative.Replace('\\', '/'));
 
         public void Touch(string relative)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(File_(relative)));
-            File.WriteAllText(File_(relative), "");
+            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(relative)));
+            File.WriteAllText(PathOf(relative), "");
         }
 
         public static Process Start(string exe, string arguments)
@@ -57,7 +57,7 @@ namespace BridaVio.Tests
             return condition();
         }
 
-        public string Read(string relative) => File.Exists(File_(relative)) ? File.ReadAllText(File_(relative)).Trim('\uFEFF', '\r', '\n') : null;
+        public string Read(string relative) => File.Exists(PathOf(relative)) ? File.ReadAllText(PathOf(relative)).Trim('\uFEFF', '\r', '\n') : null;
 
         public void Dispose()
         {

@@ -28,7 +28,7 @@ namespace BridaVio.Tests
                 Assert.Equal("Timeout", run.Read(@"temp\nohost.invalid.txt"));
                 Assert.True(IPAddress.IsLoopback(IPAddress.Parse(run.Read(@"temp\unknownIP\localhost.txt"))));
 
-                System.IO.File.Delete(run.File_(@"temp\_running.flag"));
+                System.IO.File.Delete(run.PathOf(@"temp\_running.flag"));
                 Assert.True(helper.WaitForExit(10000));
             }
             finally
@@ -84,7 +84,7 @@ namespace BridaVio.Tests
             run.Touch(@"Objects\127.0.0.1-" + open + "-tcpport");
             run.Touch(@"Objects\127.0.0.1-" + closed + "-tcpport");
             run.Touch(@"temp\_running.flag");
-            System.IO.Directory.CreateDirectory(run.File_(@"temp\RunningPortChecks"));
+            System.IO.Directory.CreateDirectory(run.PathOf(@"temp\RunningPortChecks"));
 
             Process helper = HelperRun.Start("BridaVioTcpHelper.exe", "\"" + run.DataFolder + "\"");
             try
@@ -94,11 +94,11 @@ namespace BridaVio.Tests
                 Assert.True(HelperRun.WaitFor(() => run.Read(openResult) != null && run.Read(closedResult) != null, 20));
                 Assert.StartsWith("Bytes=32 Zeit=", run.Read(openResult));
                 Assert.Equal("Timeout", run.Read(closedResult));
-                Assert.True(HelperRun.WaitFor(() => System.IO.Directory.GetFiles(run.File_(@"temp\RunningPortChecks")).Length == 0, 10));
+                Assert.True(HelperRun.WaitFor(() => System.IO.Directory.GetFiles(run.PathOf(@"temp\RunningPortChecks")).Length == 0, 10));
             }
             finally
             {
-                System.IO.File.Delete(run.File_(@"temp\_running.flag"));
+                System.IO.File.Delete(run.PathOf(@"temp\_running.flag"));
                 if (!helper.WaitForExit(10000)) helper.Kill();
                 listener.Stop();
             }
