@@ -1079,7 +1079,7 @@ namespace BridaVio
 			string test3 = tab_char.ToString();
 			DateTime dt = System.DateTime.Now;
 			string datum = dt.ToShortDateString();
-			datum = datum.Replace('/', '-');
+			datum = ReplaceSlashByMinus(datum);
 			string uhrzeit = dt.ToLongTimeString();
 			uhrzeit = uhrzeit.Replace(':', '-');
 			string dateiname = name + " " + datum + " " + uhrzeit + ".txt";
