@@ -84,7 +84,6 @@ namespace BridaVio.Tests
             run.Touch(@"Objects\127.0.0.1-" + open + "-tcpport");
             run.Touch(@"Objects\127.0.0.1-" + closed + "-tcpport");
             run.Touch(@"temp\_running.flag");
-            System.IO.Directory.CreateDirectory(run.PathOf(@"temp\RunningPortChecks"));
 
             Process helper = HelperRun.Start("BridaVioTcpHelper.exe", "\"" + run.DataFolder + "\"");
             try

@@ -124,7 +124,7 @@ public partial class MainWindow :Window {
 		}
 		// The pattern is anchored at both ends, so the whole trimmed text must be four
 		// dot-separated decimal groups and nothing else.
-		if (Regex.IsMatch(text1, @"^(?:(?:25[0-4]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$")) {
+		if (Regex.IsMatch(text1, @"^(?:(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$")) {
 			b = true;
 		}
 		return b;
@@ -234,6 +234,8 @@ public partial class MainWindow :Window {
 						RedObjectsCounter++;
 						if (File.Exists(pfad + "\\" + AddedObjects[i])) {
 							File.Delete(pfad + "\\" + AddedObjects[i]);
+							DeleteFile(localappdata + "\\temp\\StatusGreen\\" + AddedObjects[i] + ".txt");
+							DeleteFile(localappdata + "\\temp\\StatusRed\\" + AddedObjects[i] + ".txt");
 						}
 					}
 					else {
@@ -613,6 +615,8 @@ public partial class MainWindow :Window {
 					RedObjectsCounter++;
 					if (File.Exists(pfad + "\\" + TeilnehmerItem.Name)) {
 						File.Delete(pfad + "\\" + TeilnehmerItem.Name);
+						DeleteFile(localappdata + "\\temp\\StatusGreen\\" + TeilnehmerItem.Name + ".txt");
+						DeleteFile(localappdata + "\\temp\\StatusRed\\" + TeilnehmerItem.Name + ".txt");
 					}
 				}
 				catch (Exception) {
@@ -641,6 +645,8 @@ public partial class MainWindow :Window {
 					GreenObjectsCounter++;
 					if (File.Exists(pfad + "\\" + TeilnehmerItem.Name)) {
 						File.Delete(pfad + "\\" + TeilnehmerItem.Name);
+						DeleteFile(localappdata + "\\temp\\StatusGreen\\" + TeilnehmerItem.Name + ".txt");
+						DeleteFile(localappdata + "\\temp\\StatusRed\\" + TeilnehmerItem.Name + ".txt");
 					}
 				}
 				catch (Exception) {

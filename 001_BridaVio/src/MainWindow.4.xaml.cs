@@ -225,6 +225,7 @@ namespace BridaVio
             if (ToTranslate == "Bitte Pause im Bereich 0 - 3600 eingeben.") { strTemp = "Please enter delay in the range 0 - 3600."; return strTemp; }
             if (ToTranslate == " Öffnen...") { strTemp = " Open..."; return strTemp; }
             if (ToTranslate == "Name der Konfiguration:") { strTemp = "Configuration name:"; return strTemp; }
+            if (ToTranslate == "Filter aktiv: Nur die angezeigten Objekte werden gespeichert.") { strTemp = "Filter active: only the objects shown are saved."; return strTemp; }
             if (ToTranslate == "Hinweis: Sie können jeden Snapshot in eine Konfigurationsdatei umwandeln. Öffnen Sie dazu den Snapshots-Ordner, kopieren die Datei ins Configs-Verzeichnis und ändern die Endung in .cfg.") { strTemp = "Note: You can convert any snapshot into a configuration file. To do this, open the snapshots directory, copy the file to the Configs directory, and change the extension to .cfg."; return strTemp; }
             if (ToTranslate == "Snapshots-Ordner") { strTemp = "Snapshots folder"; return strTemp; }
             if (ToTranslate == "Speichern") { strTemp = "Save"; return strTemp; }

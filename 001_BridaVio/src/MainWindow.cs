@@ -592,6 +592,11 @@ namespace BridaVio
 				LabelUnknown.Visibility = System.Windows.Visibility.Hidden;
 				unbekanntObjekt.Visibility = System.Windows.Visibility.Hidden;
 			}
+			else
+			{
+				LabelUnknown.Visibility = System.Windows.Visibility.Visible;
+				unbekanntObjekt.Visibility = System.Windows.Visibility.Visible;
+			}
 			erreichbar = 0;
 			nichterreichbar = 0;
 

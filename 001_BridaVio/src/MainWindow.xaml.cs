@@ -165,9 +165,9 @@ namespace BridaVio {
 			SplashScreen splashScreen = new SplashScreen("BridaVioSplashScreen.png");
             splashScreen.Show(false);
 
-			// The field initialisers on pfad and folder ran earlier with App.pfad. From here on
-			// pfad points to LOCALAPPDATA\BridaVio, but folder still holds the earlier path.
-			localappdata = Environment.GetEnvironmentVariable("LOCALAPPDATA") + "\\BridaVio";
+			// The field initialisers on pfad and folder ran earlier with App.pfad, the data folder
+			// from the argument or LOCALAPPDATA\BridaVio; localappdata takes the same folder.
+			localappdata = App.pfad;
 			pfad = localappdata;
 
 			ImageFilterX.Visibility = Visibility.Hidden;

@@ -50,6 +50,7 @@ namespace BridaVioTcpHelper
             if (args.Length >= 1)
             {
                 BridaVioPath = args[0];
+                Directory.CreateDirectory(BridaVioPath + "\\temp\\RunningPortChecks");
             }
             else
             {
