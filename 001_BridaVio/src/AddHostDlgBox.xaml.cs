@@ -71,8 +71,7 @@ namespace BridaVio
                     return;
                 }
 
-                // These characters are rejected in the object name. The message text also lists a
-                // blank, but spaces are not checked here.
+                // These characters and the blank are rejected in the object name.
                 if (temp_text.Contains("<") ||
                     temp_text.Contains(">") ||
                     temp_text.Contains("?") ||
@@ -80,7 +79,8 @@ namespace BridaVio
                     temp_text.Contains("|") ||
                     temp_text.Contains("\\") ||
                     temp_text.Contains("/") ||
-                    temp_text.Contains("*"))
+                    temp_text.Contains("*") ||
+                    temp_text.Contains(" "))
                 {
                     System.Windows.MessageBox.Show(MyMainWindow.gls("Object name - not allowed characters: < > ? \" | \\ / * (blank)"));
                     return;
@@ -96,9 +96,8 @@ namespace BridaVio
                     ComboBoxFirst.Focus();
                     return;
                 }
-                // isNumeric parses as Double under the current culture, so it guards only against
-                // text that is not a number at all. The Int32.Parse calls below rely on this check
-                // coming first.
+                // isNumeric parses as Int32 under the current culture. The Int32.Parse calls below
+                // rely on this check coming first.
                 if (!isNumeric(TextBoxCount.Text, System.Globalization.NumberStyles.Integer))
                 {
                     System.Windows.MessageBox.Show(MyMainWindow.gls("Please enter value in the range 1-255."));
@@ -138,15 +137,6 @@ namespace BridaVio
                     return;
                 }
 
-                // This repeats the range-count check on TextBoxCount even in pattern mode. Unlike
-                // the range branch it has no isNumeric guard first, so non-numeric text here makes
-                // Int32.Parse throw.
-                if (Int32.Parse(TextBoxCount.Text) > 255 || Int32.Parse(TextBoxCount.Text) < 1)
-                {
-                    System.Windows.MessageBox.Show(MyMainWindow.gls("Please enter value in the range 1-255."));
-                    return;
-                }
-
                 // LabelMyVariable is filled only by the hostname TextChanged handler, so an empty
                 // label here means no '#' was found in the pattern text.
                 if (LabelMyVariable.Content.ToString() == "")
@@ -174,14 +164,14 @@ namespace BridaVio
         }
 
         /// <summary>
-        /// Returns true when the text parses as a Double with the given style and the current
+        /// Returns true when the text parses as an Int32 with the given style and the current
         /// culture's number format. With NumberStyles.Integer, decimals and group separators are
         /// rejected.
         /// </summary>
         public bool isNumeric(string val, System.Globalization.NumberStyles NumberStyle)
         {
-            Double result;
-            return Double.TryParse(val, NumberStyle,
+            Int32 result;
+            return Int32.TryParse(val, NumberStyle,
                 System.Globalization.CultureInfo.CurrentCulture.NumberFormat,
                 out result);
         }

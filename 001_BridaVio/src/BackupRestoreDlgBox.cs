@@ -64,8 +64,8 @@ namespace BridaVio {
                 dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
                 dispatcherTimer.Start();
                 // The handler is attached after Start; this still works because the first tick
-                // fires only after the one-second interval. The timer is never stopped, so ticks
-                // keep arriving until the dialog closes.
+                // fires only after the one-second interval. The tick that runs the backup stops
+                // the timer.
                 dispatcherTimer.Tick += taktgeber_tick;
                 TextBoxBackupRunning.Visibility = Visibility.Visible;
             }
@@ -119,14 +119,15 @@ namespace BridaVio {
 
 
         /// <summary>
-        /// Shared by backup and restore timers; the flags are cleared on entry to each branch, so
-        /// each operation runs once even though the timer keeps ticking.
+        /// Shared by backup and restore timers; the flags are cleared on entry to each branch and
+        /// the timer is stopped, so each operation runs once.
         /// </summary>
         private void taktgeber_tick(Object sender, EventArgs e) {
             if (gl_BackupNow == true) {
                 gl_BackupDelay = gl_BackupDelay - 1;
                 if (gl_BackupDelay <= 0) {
                     gl_BackupNow = false;
+                    ((System.Windows.Threading.DispatcherTimer)sender).Stop();
                     myMainWindow.BackupNowZip(gl_timestamp, gl_backup_file);
                     TextBoxBackupRunning.Visibility = Visibility.Hidden;
                     var proc = new BackupRestoreResultDlgBox(gl_backup_file);
@@ -151,6 +152,7 @@ namespace BridaVio {
             }
             if (gl_RestoreNow == true) {
                 gl_RestoreNow = false;
+                ((System.Windows.Threading.DispatcherTimer)sender).Stop();
                 try {
                     System.IO.Directory.CreateDirectory(myMainWindow.localappdata + "\\BridaVio-Backup");
                     System.IO.Directory.CreateDirectory(myMainWindow.localappdata + "\\BridaVio-Backup\\Restore");

@@ -1038,6 +1038,10 @@ namespace BridaVio
 
 
 
+                    // An admin command always runs in its own window, also when the row's admin
+                    // box is already checked and its Checked handler does not fire again.
+                    if (AdminChecked) { WindowChecked = true; }
+
                     // Position text is compared to plain digits. The items were added through gls,
                     // so a translation that changes the digits would match no row.
                     if (myDlgBox.ComboBoxPosition.Text == "1")

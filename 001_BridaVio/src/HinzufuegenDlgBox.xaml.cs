@@ -54,10 +54,12 @@ namespace BridaVio
                 }
             }
             
-            // Range mode checks only the first address for emptiness, not its format.
+            // Range mode checks the first address for emptiness and for a number after its last
+            // dot, which the caller counts up.
             if (RadioButtonRange.IsChecked == true)
             {
-                if (ComboBoxFirst.Text.Trim() == "")
+                int intFirst;
+                if (ComboBoxFirst.Text.Trim() == "" || Int32.TryParse(ComboBoxFirst.Text.Substring(ComboBoxFirst.Text.LastIndexOf('.') + 1), out intFirst) == false)
                 {
                     ComboBoxFirst.Background = Brushes.LightYellow;
                     ComboBoxFirst.Focus();
@@ -119,17 +121,17 @@ namespace BridaVio
         }
 
         /// <summary>
-        /// Checked fires again when a GotFocus handler sets IsChecked, but Focus on an already
-        /// focused box causes no loop.
+        /// Checked fires again when a GotFocus handler sets IsChecked; focus then stays in the box
+        /// the user clicked.
         /// </summary>
         private void RadioButtonSingle_Checked(object sender, RoutedEventArgs e)
         {
-            TextBoxObjektname.Focus();
+            if (!TextBoxBeschreibung.IsFocused) TextBoxObjektname.Focus();
         }
 
         private void RadioButtonRange_Checked(object sender, RoutedEventArgs e)
         {
-            ComboBoxFirst.Focus();
+            if (!TextBoxCount.IsFocused) ComboBoxFirst.Focus();
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)

@@ -144,7 +144,7 @@ namespace BridaVio
 
         /// <summary>
         /// Validates the interval text and stores it in snapshot_alle_x_sekunden, then takes one
-        /// snapshot right away. Non-numeric text and zero uncheck the checkbox. Blank text only
+        /// snapshot right away. Non-numeric text and values below 1 uncheck the checkbox. Blank text only
         /// shows the message.
         /// </summary>
         private void Neue_Snapshot_Werte()
@@ -167,7 +167,7 @@ namespace BridaVio
             // isNumeric caps the length at 9 characters, so int.Parse stays inside the Int32
             // range: 999999999 is below 2147483647.
             snapshot_alle_x_sekunden = int.Parse( Intervall );
-            if ( snapshot_alle_x_sekunden == 0 )
+            if ( snapshot_alle_x_sekunden <= 0 )
             {
                 MessageBox.Show( gls( "Bitte Wert größer 0 eingeben (Snapshot)." ) );
                 CheckBoxSnapshot.IsChecked = false;
@@ -711,7 +711,7 @@ namespace BridaVio
                         startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
                         // Argument order for PingNotifier.exe: event, name, quoted description,
                         // quoted data path, language.
-                        startInfo.Arguments = antwort + " " + Name + " \"" + Beschreibung + "\" \"" + pfad.TrimStart() + "\" " + gl_language;
+                        startInfo.Arguments = antwort + " " + Name + " \"" + Beschreibung2 + "\" \"" + pfad.TrimStart() + "\" " + gl_language;
                         Process1.Start();
                         Process1.Close();
                     }

@@ -467,6 +467,7 @@ namespace BridaVio
             // and rk.GetValue throws.
             if (rk.GetValue("InstallLanguage").ToString() == "0407") { gl_language = "german"; }
             else { gl_language = "english"; }
+            rk.Close();
         }
 
         private void ListViewObjects_MouseDown(object sender, MouseButtonEventArgs e)

@@ -702,6 +702,7 @@ namespace BridaVio
 
 						// Pings werden gestartet. (piep-piep-piep)
 						process_ping.Start();
+						process_ping.Dispose();
 					}
 					catch (Exception e)
 					{

@@ -446,9 +446,9 @@ namespace BridaVio {
 			// ignored.
 			if (clipboardcontent.StartsWith("|")) {
 				try {
-					// An empty line makes Substring(1) throw. That aborts the whole table import
-					// and falls through to the plain-name handling below.
+					// An empty line is skipped, like a row whose file cannot be written.
 					foreach (string line in clipboardcontent.Split('\n')) {
+						if (line == "") { continue; }
 						string[] fields = line.Substring(1).Split('|');
 						int counter = 0;
 						string fieldZero = "", fieldOne = "", fieldThree = "";

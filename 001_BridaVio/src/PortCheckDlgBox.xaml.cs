@@ -42,7 +42,7 @@ namespace BridaVio
 			// b) check port range from/to
 			// c) check timerange 
 
-			if (RadioButtonSingle.IsChecked == true && !isNumeric(TextBoxPort.Text, NumberStyles.Integer))
+			if (RadioButtonSingle.IsChecked == true && !CheckNumber(TextBoxPort.Text.Trim(), 1, 65535, 5))
 			{
 				System.Windows.MessageBox.Show(myMainWindow.gls("Bitte gültige Portnummer (1-65535) eingeben."));
 				return;
@@ -51,19 +51,20 @@ namespace BridaVio
 			if (RadioButtonMultiple.IsChecked == true)
 			{
 				String newText = TextBoxPortMultiple.Text;
-				// Commas and spaces are removed before the digit check, so "80, 443" passes, but
-				// so do "" and ",,"; the 1-65535 range is not checked here.
+				// Commas and spaces are removed before the digit check, so "80, 443" passes; each
+				// port between the commas must then be in the range 1-65535.
 				newText = newText.Replace(",", "");
 				newText = newText.Replace(" ", "");
-				if (!isOnlyNumbers(newText))
+				if (!isOnlyNumbers(newText) || !Array.TrueForAll(TextBoxPortMultiple.Text.Split(','), port => CheckNumber(port.Trim(), 1, 65535, 5)))
 				{
 					System.Windows.MessageBox.Show(myMainWindow.gls("Bitte Portnummern (1-65535) - durch Komma getrennt - eingeben."));
 					return;
 				}
 			}
 
-			// Only parseability is checked: from > to, 0, or values above 65535 all pass.
-			if (RadioButtonRange.IsChecked == true && (!isNumeric(TextBoxPortRangeFrom.Text, NumberStyles.Integer) || !isNumeric(TextBoxPortRangeTo.Text, NumberStyles.Integer)))
+			// Both ends must be in the range 1-65535, and from must not be above to.
+			if (RadioButtonRange.IsChecked == true && (!CheckNumber(TextBoxPortRangeFrom.Text.Trim(), 1, 65535, 5) || !CheckNumber(TextBoxPortRangeTo.Text.Trim(), 1, 65535, 5)
+				|| int.Parse(TextBoxPortRangeFrom.Text) > int.Parse(TextBoxPortRangeTo.Text)))
 			{
 				System.Windows.MessageBox.Show(myMainWindow.gls("Bitte gültige Portnummer (1-65535) eingeben."));
 				return;

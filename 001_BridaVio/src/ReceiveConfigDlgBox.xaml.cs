@@ -39,7 +39,7 @@ namespace BridaVio
         /// <summary>
         /// Replace: every local object file is deleted first, then the received files are copied
         /// in. If the copy fails, the local objects are already gone and only the history snapshot
-        /// keeps them.
+        /// keeps them; the transfer data then stays for another try.
         /// </summary>
         private void ReplaceConfig()
         {
@@ -48,16 +48,15 @@ namespace BridaVio
             if (gl_Request == "computer") MyDir = myMainWindow.own_hostname;
             try
             {
-                // A missing Objects folder or a locked file ends the loop silently, so a replace
-                // can leave old files beside the received ones.
+                // A missing Objects folder or a locked file ends the loop with a message, so a
+                // replace can leave old files beside the received ones.
                 foreach (string MyFile in Directory.GetFiles(myMainWindow.BridaVioPath + "\\Objects"))
                     File.Delete(MyFile);
             }
-            catch (Exception) { }
-            CopyTransferFiles(MyDir);
-            // Cleanup runs even when the copy failed, so a failed receive cannot be retried from
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
+            // Cleanup runs only when the copy succeeded, so a failed receive can be retried from
             // the same transfer data.
-            DeleteEverything(MyDir);
+            if (CopyTransferFiles(MyDir)) DeleteEverything(MyDir);
         }
 
 
@@ -83,24 +82,24 @@ namespace BridaVio
             if (gl_Request == "user") MyDir = myMainWindow.own_username;
             if (gl_Request == "computer") MyDir = myMainWindow.own_hostname;
             myMainWindow.SnapshotErstellen("History");
-            CopyTransferFiles(MyDir);
-            DeleteEverything(MyDir);
+            if (CopyTransferFiles(MyDir)) DeleteEverything(MyDir);
             DialogResult = false;
         }
 
 
         /// <summary>
-        /// Copies with overwrite; any exception stops the loop, so a partial copy is possible and
-        /// is not reported.
+        /// Copies with overwrite; any exception stops the loop and is shown, and false is returned,
+        /// so a partial copy is reported.
         /// </summary>
-        private void CopyTransferFiles(string MyDir)
+        private bool CopyTransferFiles(string MyDir)
         {
             try
             {
                 foreach (string MyFile in Directory.GetFiles(myMainWindow.gl_RepositoryPath + "\\transfer\\" + MyDir))
                     File.Copy(MyFile, Path.Combine(myMainWindow.BridaVioPath + "\\Objects", Path.GetFileName(MyFile)), true);
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); return false; }
+            return true;
         }
 
 

@@ -139,7 +139,7 @@ namespace BridaVioDashboard
             // Each file name is one host; a green file's first line holds its response time. The
             // response column is built in the same order as the name column so that row n of one
             // matches row n of the other.
-            foreach (FileInfo file in mydirinfo.GetFiles())
+            foreach (FileInfo file in mydirinfo.Exists ? mydirinfo.GetFiles() : new FileInfo[0])
             {
                 String myfilename = file.Name;
 
@@ -186,7 +186,7 @@ namespace BridaVioDashboard
             int mycount2 = 0;
             bool bchanged = false;
             DirectoryInfo mydirinfo2 = new DirectoryInfo(mydir2);
-            foreach (FileInfo file2 in mydirinfo2.GetFiles())
+            foreach (FileInfo file2 in mydirinfo2.Exists ? mydirinfo2.GetFiles() : new FileInfo[0])
             {
                 String myfilename = file2.Name;
                 myfilename = MakeFriendlyName(myfilename);
@@ -440,7 +440,7 @@ namespace BridaVioDashboard
             try
             {
                 StreamReader mystreamreader = new System.IO.StreamReader(@MyFile, System.Text.Encoding.Default);
-                mytext = mystreamreader.ReadLine();
+                mytext = mystreamreader.ReadLine() ?? "";
                 mystreamreader.Close();
             }
             catch (Exception)

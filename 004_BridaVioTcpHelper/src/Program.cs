@@ -249,20 +249,21 @@ namespace BridaVioTcpHelper
 
                             if (mode == "normal")
                                 args = "/D /C ping -4 -n 1 -w 1000 " + hostname
-                                + " >" + BridaVioPath + "\\temp\\" + hostname + ".orig"
-                                + " & copy " + BridaVioPath + "\\temp\\" + hostname + ".orig " + BridaVioPath + "\\temp\\" + hostname + ".txt"
+                                + " >\"" + BridaVioPath + "\\temp\\" + hostname + ".orig\""
+                                + " & copy \"" + BridaVioPath + "\\temp\\" + hostname + ".orig\" \"" + BridaVioPath + "\\temp\\" + hostname + ".txt\""
                                 ;
 
                             // Runs the reverse lookup only while no ".name" file exists for the
                             // host, so each name is resolved once.
                             if (mode == "resolvenames")
-                                args = "/c IF NOT EXIST " + BridaVioPath + "\\temp\\" + hostname + ".name (ping -4 -n 1 -a -w 1000 " + hostname + " >" + BridaVioPath + "\\temp\\" + hostname + ".name)";
+                                args = "/c IF NOT EXIST \"" + BridaVioPath + "\\temp\\" + hostname + ".name\" (ping -4 -n 1 -a -w 1000 " + hostname + " >\"" + BridaVioPath + "\\temp\\" + hostname + ".name\")";
 
                             // /c   springt am Ende wieder vom cmd raus
 
                             info.Arguments = args;
 
                             p.Start();
+                            p.Dispose();
 
                         }
                         catch (Exception ex)
@@ -339,6 +340,7 @@ namespace BridaVioTcpHelper
 
             string hostname;
             string ErsterHostname = "";
+            string ErsterTcpport = "";
 
 
             DirectoryInfo dirInfo1;
@@ -374,6 +376,7 @@ namespace BridaVioTcpHelper
                 if (xx == 0)
                 {
                     ErsterHostname = hostname;
+                    ErsterTcpport = MyTcpport;
                 }
 
                 string fileTofind = hostname;
@@ -392,13 +395,14 @@ namespace BridaVioTcpHelper
 
 
                 // hostname vom inneren Eintrag
-                ThreadResolveDns = new Thread(() => ResolveHost(hostname, MyTcpport));
+                string host = hostname;
+                ThreadResolveDns = new Thread(() => ResolveHost(host, MyTcpport));
                 if ((int)ThreadResolveDns.ThreadState != 0) ThreadResolveDns.Start();
 
 
 
                 // Erster hostname = 1. Datei im Ordner
-                ThreadResolveDns = new Thread(() => ResolveHost(ErsterHostname, MyTcpport));
+                ThreadResolveDns = new Thread(() => ResolveHost(ErsterHostname, ErsterTcpport));
                 if ((int)ThreadResolveDns.ThreadState != 0) ThreadResolveDns.Start();
 
 
@@ -493,7 +497,7 @@ namespace BridaVioTcpHelper
                             }
                             if (!File.Exists(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio\temp777\" + hostname + "-OK"))
                             {
-                                File.Create(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio\temp777\" + hostname + "-OK");
+                                File.Create(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio\temp777\" + hostname + "-OK").Close();
                             }
                         }
                         else
@@ -504,7 +508,7 @@ namespace BridaVioTcpHelper
                             }
                             if (!File.Exists(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio\temp777\" + hostname + "-TIMEOUT"))
                             {
-                                File.Create(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio\temp777\" + hostname + "-TIMEOUT");
+                                File.Create(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio\temp777\" + hostname + "-TIMEOUT").Close();
                             }
                         }
                     }
@@ -714,7 +718,8 @@ namespace BridaVioTcpHelper
                 }
 
                 // hostname vom inneren Eintrag
-                ThreadResolveDns = new Thread(() => ResolveHost(hostname, ""));
+                string host = hostname;
+                ThreadResolveDns = new Thread(() => ResolveHost(host, ""));
                 if ((int)ThreadResolveDns.ThreadState != 0) ThreadResolveDns.Start();
 
             }
