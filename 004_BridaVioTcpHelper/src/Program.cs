@@ -192,12 +192,12 @@ namespace BridaVioTcpHelper
             foreach (FileInfo FI1 in dirInfo1.GetFiles())
 
             {
-                hostname = FI1.Name.ToString();
+                hostname = FI1.Name;
 
                 if (hostname.ToLower().EndsWith("-tcpport"))
                 {
                     PortCheckObjects++;
-                    hostname_orig = FI1.Name.ToString();
+                    hostname_orig = FI1.Name;
                     string tcpport = "icmp";
 
                     if (hostname.Contains("-tcpport"))
@@ -279,8 +279,8 @@ namespace BridaVioTcpHelper
                     {
                         if (!hostname_orig.Contains("-tcpport"))
                         {
-                            ThreadPingObject = new Thread(() => PingHost(hostname_orig, ("1")));
-                            if ((int)ThreadPingObject.ThreadState != 0)
+                            ThreadPingObject = new Thread(() => PingHost(hostname_orig, "1"));
+                            if (ThreadPingObject.ThreadState != System.Threading.ThreadState.Running)
                             {
                                 try
                                 {
@@ -310,8 +310,8 @@ namespace BridaVioTcpHelper
             // empty.
             if (!gl_LegacyMode)
             {
-                ThreadPingObject = new Thread(() => PingHost(ErsterPingHostname, ("2")));
-                if ((int)ThreadPingObject.ThreadState != 0)
+                ThreadPingObject = new Thread(() => PingHost(ErsterPingHostname, "2"));
+                if (ThreadPingObject.ThreadState != System.Threading.ThreadState.Running)
                 {
                     ThreadPingObject.Start();
                     BridaVioHelperThreads += 1;
@@ -349,7 +349,7 @@ namespace BridaVioTcpHelper
             foreach (FileInfo FI1 in dirInfo1.GetFiles())
             {
                 xx++;
-                hostname = FI1.Name.ToString();
+                hostname = FI1.Name;
                 string MyTcpport = "";
                 if (hostname.ToLower().EndsWith(".txt"))
                 {
@@ -397,13 +397,13 @@ namespace BridaVioTcpHelper
                 // hostname vom inneren Eintrag
                 string host = hostname;
                 ThreadResolveDns = new Thread(() => ResolveHost(host, MyTcpport));
-                if ((int)ThreadResolveDns.ThreadState != 0) ThreadResolveDns.Start();
+                if (ThreadResolveDns.ThreadState != System.Threading.ThreadState.Running) ThreadResolveDns.Start();
 
 
 
                 // Erster hostname = 1. Datei im Ordner
                 ThreadResolveDns = new Thread(() => ResolveHost(ErsterHostname, ErsterTcpport));
-                if ((int)ThreadResolveDns.ThreadState != 0) ThreadResolveDns.Start();
+                if (ThreadResolveDns.ThreadState != System.Threading.ThreadState.Running) ThreadResolveDns.Start();
 
 
             } // Foreach
@@ -458,7 +458,7 @@ namespace BridaVioTcpHelper
 
             {
 
-                hostname = FI1.Name.ToString();
+                hostname = FI1.Name;
 
                 try
                 {
@@ -552,12 +552,12 @@ namespace BridaVioTcpHelper
                 }
                 // A round trip under one millisecond reads as 0, so it is written as "<1". The
                 // text follows the "Bytes=32 Zeit=...ms" shape of the ping console output.
-                string ms = ((int)reply.RoundtripTime).ToString();
+                string ms = reply.RoundtripTime.ToString();
                 if (ms == "0") ms = "<1";
                 WriteFile(nameOrAddress, "Bytes=32 Zeit=" + ms + "ms");
                 BridaVioHelperThreads -= 1;
             }
-            catch (Exception) // Ping expecting fallure
+            catch (Exception) // Ping expecting failure
             {
                 WriteFileWithPath(BridaVioPath + "\\temp\\" + nameOrAddress + ".txt", "Timeout");
                 BridaVioHelperThreads -= 1;
@@ -706,7 +706,7 @@ namespace BridaVioTcpHelper
             dirInfo1 = new DirectoryInfo(BridaVioPath + "\\temp");
             foreach (FileInfo FI1 in dirInfo1.GetFiles())
             {
-                hostname = FI1.Name.ToString();
+                hostname = FI1.Name;
                 if (hostname.ToLower().EndsWith(".txt"))
                 {
                     hostname = hostname.Substring(0, hostname.Length - 4);
@@ -720,7 +720,7 @@ namespace BridaVioTcpHelper
                 // hostname vom inneren Eintrag
                 string host = hostname;
                 ThreadResolveDns = new Thread(() => ResolveHost(host, ""));
-                if ((int)ThreadResolveDns.ThreadState != 0) ThreadResolveDns.Start();
+                if (ThreadResolveDns.ThreadState != System.Threading.ThreadState.Running) ThreadResolveDns.Start();
 
             }
         }
@@ -883,7 +883,7 @@ namespace BridaVioTcpHelper
         /// </summary>
         static void SleepNow(int MyInterval)
         {
-            int loop = (int)(MyInterval / 1000);
+            int loop = MyInterval / 1000;
             // The config and the BridaVio process are first checked after 2 seconds, then every 4
             // seconds.
             int procCheck = 2;
@@ -927,7 +927,6 @@ namespace BridaVioTcpHelper
         static void CheckForPortCheckProcesses()
         {
 
-            int counter = 0;
             DateTime currentDate = DateTime.Now;
             foreach (var f in Directory
                         .GetFiles(BridaVioPath + "\\temp", "*-tcpport.txt")
@@ -938,11 +937,9 @@ namespace BridaVioTcpHelper
                 currentDate = DateTime.Now;
                 // A result counts as stale when it has not been written for more than twice the
                 // interval plus 20 seconds. At 5000 ms that is 5*2+20 = 30 seconds.
-                if (currentDate.Subtract(f.LastWriteTime).TotalSeconds > ((int)(gl_Interval / 1000 * 2 + 20)))
+                if (currentDate.Subtract(f.LastWriteTime).TotalSeconds > gl_Interval / 1000 * 2 + 20)
                 {
-                    string filenn = f.Name;
-
-                    string rr = filenn;
+                    string rr = f.Name;
                     string MyTcpport = "";
 
                     if (rr.EndsWith(".txt"))
@@ -983,7 +980,6 @@ namespace BridaVioTcpHelper
                            );
                     }
                 }
-                counter += 1;
             }
         }
 
@@ -999,9 +995,6 @@ namespace BridaVioTcpHelper
         /// </summary>
         static void CheckForObjectsInTemp()
         {
-            Process currentProcess = Process.GetCurrentProcess();
-
-
             foreach (var f in Directory
                 .GetFiles(BridaVioPath + "\\Objects", "*-tcpport")
                 .Select(fn => new FileInfo(fn))
@@ -1018,9 +1011,7 @@ namespace BridaVioTcpHelper
                         logg("Second time not found in \\temp: " + f.Name + ".txt");
                         PortChecksToRestartMissingInTemp.Remove(f.Name);
 
-                        string filenn = f.Name;
-
-                        string rr = filenn;
+                        string rr = f.Name;
                         string MyTcpport = "";
 
                         if (rr.EndsWith(".txt"))
