@@ -30,8 +30,8 @@ namespace BridaVioTcpHelper
         static System.Collections.Generic.List<string> PortChecksToRestart = new System.Collections.Generic.List<string>();
 
         static int gl_Interval = 1000;
-        static int counter30sec = 0;
-        static int counter40sec = 0;
+        static int counterCheckProcesses = 0;
+        static int counterCheckObjects = 0;
         static int gl_ObjectsWithPortCheckCounter = 0;
 
 
@@ -187,17 +187,17 @@ namespace BridaVioTcpHelper
             string ErsterPingHostname = "";
             int PortCheckObjects = -1;
 
-            DirectoryInfo dirInfo1;
-            dirInfo1 = new DirectoryInfo(BridaVioPath + "\\Objects");
-            foreach (FileInfo FI1 in dirInfo1.GetFiles())
+            DirectoryInfo dirInfo;
+            dirInfo = new DirectoryInfo(BridaVioPath + "\\Objects");
+            foreach (FileInfo fi in dirInfo.GetFiles())
 
             {
-                hostname = FI1.Name;
+                hostname = fi.Name;
 
                 if (hostname.ToLower().EndsWith("-tcpport"))
                 {
                     PortCheckObjects++;
-                    hostname_orig = FI1.Name;
+                    hostname_orig = fi.Name;
                     string tcpport = "icmp";
 
                     if (hostname.Contains("-tcpport"))
@@ -343,13 +343,13 @@ namespace BridaVioTcpHelper
             string ErsterTcpport = "";
 
 
-            DirectoryInfo dirInfo1;
-            dirInfo1 = new DirectoryInfo(BridaVioPath + "\\temp\\unknownIP");
+            DirectoryInfo dirInfo;
+            dirInfo = new DirectoryInfo(BridaVioPath + "\\temp\\unknownIP");
             int xx = -1;
-            foreach (FileInfo FI1 in dirInfo1.GetFiles())
+            foreach (FileInfo fi in dirInfo.GetFiles())
             {
                 xx++;
-                hostname = FI1.Name;
+                hostname = fi.Name;
                 string MyTcpport = "";
                 if (hostname.ToLower().EndsWith(".txt"))
                 {
@@ -452,13 +452,13 @@ namespace BridaVioTcpHelper
             string ErrorMessage = string.Empty;
             string hostname;
 
-            DirectoryInfo dirInfo1;
-            dirInfo1 = new DirectoryInfo(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio");
-            foreach (FileInfo FI1 in dirInfo1.GetFiles())
+            DirectoryInfo dirInfo;
+            dirInfo = new DirectoryInfo(@"C:\Users\lanrevik.lok\AppData\Local\Temp\BridaVio");
+            foreach (FileInfo fi in dirInfo.GetFiles())
 
             {
 
-                hostname = FI1.Name;
+                hostname = fi.Name;
 
                 try
                 {
@@ -594,12 +594,12 @@ namespace BridaVioTcpHelper
         /// <summary>
         /// Same as WriteFile, but the caller passes the full path.
         /// </summary>
-        static void WriteFileWithPath(string MyHost, string MyText)
+        static void WriteFileWithPath(string MyFile, string MyText)
         {
             try
             {
                 StreamWriter SW;
-                SW = new StreamWriter(MyHost, false, System.Text.Encoding.Default);
+                SW = new StreamWriter(MyFile, false, System.Text.Encoding.Default);
                 SW.WriteLine(MyText);
                 SW.Close();
             }
@@ -662,20 +662,20 @@ namespace BridaVioTcpHelper
             if (counterTidyUp > 10) counterTidyUp = 0;
 
 
-            counter30sec += 1;
-            if (counter30sec > 10)
+            counterCheckProcesses += 1;
+            if (counterCheckProcesses > 10)
             {
-                counter30sec = 0;
+                counterCheckProcesses = 0;
                 // Looks for port-check results that have stopped being updated.
                 CheckForPortCheckProcesses();
             }
 
 
             // gegenprüfen ob alle im Objects Folder vorhandenen im Temp-Folder auch vorhanden sind...
-            counter40sec += 1;
-            if (counter40sec > 10)
+            counterCheckObjects += 1;
+            if (counterCheckObjects > 10)
             {
-                counter40sec = 0;
+                counterCheckObjects = 0;
                 // Looks for port-check objects that have no result file at all.
                 CheckForObjectsInTemp();
             }
@@ -702,11 +702,11 @@ namespace BridaVioTcpHelper
         static void TidyUpTempFolder()
         {
             string hostname;
-            DirectoryInfo dirInfo1;
-            dirInfo1 = new DirectoryInfo(BridaVioPath + "\\temp");
-            foreach (FileInfo FI1 in dirInfo1.GetFiles())
+            DirectoryInfo dirInfo;
+            dirInfo = new DirectoryInfo(BridaVioPath + "\\temp");
+            foreach (FileInfo fi in dirInfo.GetFiles())
             {
-                hostname = FI1.Name;
+                hostname = fi.Name;
                 if (hostname.ToLower().EndsWith(".txt"))
                 {
                     hostname = hostname.Substring(0, hostname.Length - 4);
@@ -939,22 +939,22 @@ namespace BridaVioTcpHelper
                 // interval plus 20 seconds. At 5000 ms that is 5*2+20 = 30 seconds.
                 if (currentDate.Subtract(f.LastWriteTime).TotalSeconds > gl_Interval / 1000 * 2 + 20)
                 {
-                    string rr = f.Name;
+                    string hostname = f.Name;
                     string MyTcpport = "";
 
-                    if (rr.EndsWith(".txt"))
+                    if (hostname.EndsWith(".txt"))
                     {
-                        rr = rr.Substring(0, rr.Length - 4);
+                        hostname = hostname.Substring(0, hostname.Length - 4);
                     }
-                    if (rr.EndsWith("-tcpport"))
+                    if (hostname.EndsWith("-tcpport"))
                     {
                         //hostname=xx.xx.xxx.xxx-123.567.123.111-443-tcpport
-                        rr = rr.Substring(0, rr.Length - 8);
-                        int posi = rr.LastIndexOf("-");
+                        hostname = hostname.Substring(0, hostname.Length - 8);
+                        int posi = hostname.LastIndexOf("-");
                         if (posi > -1)
                         {
-                            MyTcpport = rr.Substring(posi + 1);
-                            rr = rr.Substring(0, posi);
+                            MyTcpport = hostname.Substring(posi + 1);
+                            hostname = hostname.Substring(0, posi);
                         }
 
                     }
@@ -970,7 +970,7 @@ namespace BridaVioTcpHelper
                             );
                         PortChecksToRestart.Remove(f.Name);
                         //TCP-Portcheck process is running but still writing result and didn't stop after 2 control sessions. Restart
-                        Restart_CheckTcpPort(rr, MyTcpport);
+                        Restart_CheckTcpPort(hostname, MyTcpport);
                     }
                     else
                     {
@@ -1011,28 +1011,28 @@ namespace BridaVioTcpHelper
                         logg("Second time not found in \\temp: " + f.Name + ".txt");
                         PortChecksToRestartMissingInTemp.Remove(f.Name);
 
-                        string rr = f.Name;
+                        string hostname = f.Name;
                         string MyTcpport = "";
 
-                        if (rr.EndsWith(".txt"))
+                        if (hostname.EndsWith(".txt"))
                         {
-                            rr = rr.Substring(0, rr.Length - 4);
+                            hostname = hostname.Substring(0, hostname.Length - 4);
                         }
-                        if (rr.EndsWith("-tcpport"))
+                        if (hostname.EndsWith("-tcpport"))
                         {
                             //hostname=xx.xx.xxx.xxx-123.567.123.111-443-tcpport
-                            rr = rr.Substring(0, rr.Length - 8);
-                            int posi = rr.LastIndexOf("-");
+                            hostname = hostname.Substring(0, hostname.Length - 8);
+                            int posi = hostname.LastIndexOf("-");
                             if (posi > -1)
                             {
-                                MyTcpport = rr.Substring(posi + 1);
-                                rr = rr.Substring(0, posi);
+                                MyTcpport = hostname.Substring(posi + 1);
+                                hostname = hostname.Substring(0, posi);
                             }
 
                         }
 
                         //TCP-Portcheck process is running but still hasn't written result. Restart
-                        Restart_CheckTcpPort(rr, MyTcpport);
+                        Restart_CheckTcpPort(hostname, MyTcpport);
                     }
                     else
                     {
