@@ -242,7 +242,6 @@ namespace BridaVioDashboard
         /// </summary>
         void CheckForBridaVioRunning()
         {
-            Process currentProcess = Process.GetCurrentProcess();
             if (Process.GetProcessesByName("BridaVio").Length < 1)
             {
                 TextBoxInfo.Visibility = Visibility.Visible;
@@ -876,10 +875,6 @@ namespace BridaVioDashboard
 
         private void SwitchToLightMode()
         {
-            SolidColorBrush MyColor167942N = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF707070");
-            SolidColorBrush MyBackgound = (SolidColorBrush)new BrushConverter().ConvertFrom("#FFEEEEEE");
-            SolidColorBrush MyButtonMouseOverFill = (SolidColorBrush)new BrushConverter().ConvertFrom("#FFD1D1D1");
-
             this.Background = Brushes.White;
             TextBoxHeadlineGreen.Background = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF444446");
             TextBoxHeadlineRed.Background = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF444446");
@@ -892,10 +887,6 @@ namespace BridaVioDashboard
 
         private void SwitchToDarkMode()
         {
-            SolidColorBrush MyColor167942N = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF707070");
-            SolidColorBrush MyBackgound = (SolidColorBrush)new BrushConverter().ConvertFrom("#FFEEEEEE");
-            SolidColorBrush MyButtonMouseOverFill = (SolidColorBrush)new BrushConverter().ConvertFrom("#FFD1D1D1");
-
             this.Background = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF3E3E42");
             TextBoxHeadlineGreen.Background = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF666666");
             TextBoxHeadlineRed.Background = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF666666");
