@@ -132,9 +132,9 @@ namespace BridaVioDashboard
             // read green directory
             String mydir = BridaVioPath + "\\temp\\StatusGreen";
             String mytext = "";
-            String mytext2 = "";
+            String myresponsetimes = "";
             int mycount = 0;
-            bool almostchanged = false;
+            bool greenchanged = false;
             DirectoryInfo mydirinfo = new DirectoryInfo(mydir);
             // Each file name is one host; a green file's first line holds its response time. The
             // response column is built in the same order as the name column so that row n of one
@@ -148,7 +148,7 @@ namespace BridaVioDashboard
                 myfilename = MakeFriendlyName(myfilename);
 
                 mytext = mytext + myfilename + Environment.NewLine;
-                mytext2 = mytext2 + myresponsetime + Environment.NewLine;
+                myresponsetimes = myresponsetimes + myresponsetime + Environment.NewLine;
                 mycount += 1;
             }
 
@@ -161,10 +161,10 @@ namespace BridaVioDashboard
                 TextBoxCountGreen.Text = mycount.ToString() + gls(" object(s)");
             }
 
-            if (mytext2 != TextBoxGreenResponseTime.Text)
+            if (myresponsetimes != TextBoxGreenResponseTime.Text)
             {
                 TextBoxGreenResponseTime.Text = "";
-                TextBoxGreenResponseTime.Text = mytext2;
+                TextBoxGreenResponseTime.Text = myresponsetimes;
             }
 
             // logging new items in green files
@@ -173,7 +173,7 @@ namespace BridaVioDashboard
             // every responding host counts as new.
             if (mytext != MyGreenTextOld)
             {
-                almostchanged = true;
+                greenchanged = true;
                 gmynewtext = GetLogtext(mytext, MyGreenTextOld);
                 TextBoxLog.Text = gmynewtext;
             }
@@ -182,35 +182,35 @@ namespace BridaVioDashboard
             // red directory
 
             String mydir2 = BridaVioPath + "\\temp\\StatusRed";
-            String mytext3 = "";
+            String myredtext = "";
             int mycount2 = 0;
-            bool bchanged = false;
+            bool redchanged = false;
             DirectoryInfo mydirinfo2 = new DirectoryInfo(mydir2);
             foreach (FileInfo file2 in mydirinfo2.Exists ? mydirinfo2.GetFiles() : new FileInfo[0])
             {
                 String myfilename = file2.Name;
                 myfilename = MakeFriendlyName(myfilename);
 
-                mytext3 = mytext3 + myfilename + Environment.NewLine;
+                myredtext = myredtext + myfilename + Environment.NewLine;
                 mycount2 += 1;
             }
-            if (mytext3 != TextBoxRed.Text)
+            if (myredtext != TextBoxRed.Text)
             {
-                bchanged = true;
+                redchanged = true;
                 TextBoxRed.Text = "";
-                TextBoxRed.Text = mytext3;
+                TextBoxRed.Text = myredtext;
                 TextBoxCountRed.Text = mycount2.ToString() + gls(" object(s)");
             }
 
             // logging new items in green AND red files
-            if (almostchanged || bchanged) { MakeLogEntries(mytext, MyGreenTextOld, mytext3, MyRedTextOld); };
+            if (greenchanged || redchanged) { MakeLogEntries(mytext, MyGreenTextOld, myredtext, MyRedTextOld); };
 
             // adapt font size, if window size changes
             CheckForSizeChange();
 
             // These become the baseline for the next tick's comparison.
             MyGreenTextOld = mytext;
-            MyRedTextOld = mytext3;
+            MyRedTextOld = myredtext;
 
             TextBoxGreenResponseTime.SelectionLength = 0;
 
