@@ -340,9 +340,9 @@ namespace BridaVio
                 IsChecked = ImageOn1.IsVisible;
                 TextBoxName = TextBoxCommandText1.Text;
                 TextBoxCommand = TextBoxCommandCommand1.Text;
-                if ((bool)CheckBoxBold1.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow1.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin1.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold1.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow1.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin1.IsChecked == true) { AdminChecked = true; }
                 // Only the command line is passed on. The main window decides whether it refers to
                 // a file whose content goes along.
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand1.Text);
@@ -354,9 +354,9 @@ namespace BridaVio
                 IsChecked = ImageOn2.IsVisible;
                 TextBoxName = TextBoxCommandText2.Text;
                 TextBoxCommand = TextBoxCommandCommand2.Text;
-                if ((bool)CheckBoxBold2.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow2.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin2.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold2.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow2.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin2.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand2.Text);
             }
 
@@ -365,9 +365,9 @@ namespace BridaVio
                 IsChecked = ImageOn3.IsVisible;
                 TextBoxName = TextBoxCommandText3.Text;
                 TextBoxCommand = TextBoxCommandCommand3.Text;
-                if ((bool)CheckBoxBold3.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow3.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin3.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold3.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow3.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin3.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand3.Text);
             }
 
@@ -376,9 +376,9 @@ namespace BridaVio
                 IsChecked = ImageOn4.IsVisible;
                 TextBoxName = TextBoxCommandText4.Text;
                 TextBoxCommand = TextBoxCommandCommand4.Text;
-                if ((bool)CheckBoxBold4.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow4.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin4.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold4.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow4.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin4.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand4.Text);
             }
 
@@ -387,9 +387,9 @@ namespace BridaVio
                 IsChecked = ImageOn5.IsVisible;
                 TextBoxName = TextBoxCommandText5.Text;
                 TextBoxCommand = TextBoxCommandCommand5.Text;
-                if ((bool)CheckBoxBold5.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow5.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin5.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold5.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow5.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin5.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand5.Text);
             }
 
@@ -398,9 +398,9 @@ namespace BridaVio
                 IsChecked = ImageOn6.IsVisible;
                 TextBoxName = TextBoxCommandText6.Text;
                 TextBoxCommand = TextBoxCommandCommand6.Text;
-                if ((bool)CheckBoxBold6.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow6.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin6.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold6.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow6.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin6.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand6.Text);
             }
 
@@ -409,9 +409,9 @@ namespace BridaVio
                 IsChecked = ImageOn7.IsVisible;
                 TextBoxName = TextBoxCommandText7.Text;
                 TextBoxCommand = TextBoxCommandCommand7.Text;
-                if ((bool)CheckBoxBold7.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow7.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin7.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold7.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow7.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin7.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand7.Text);
 
             }
@@ -422,9 +422,9 @@ namespace BridaVio
                 IsChecked = ImageOn8.IsVisible;
                 TextBoxName = TextBoxCommandText8.Text;
                 TextBoxCommand = TextBoxCommandCommand8.Text;
-                if ((bool)CheckBoxBold8.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow8.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin8.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold8.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow8.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin8.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand8.Text);
 
             }
@@ -435,9 +435,9 @@ namespace BridaVio
                 IsChecked = ImageOn9.IsVisible;
                 TextBoxName = TextBoxCommandText9.Text;
                 TextBoxCommand = TextBoxCommandCommand9.Text;
-                if ((bool)CheckBoxBold9.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow9.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin9.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold9.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow9.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin9.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand9.Text);
 
             }
@@ -447,9 +447,9 @@ namespace BridaVio
                 IsChecked = ImageOn10.IsVisible;
                 TextBoxName = TextBoxCommandText10.Text;
                 TextBoxCommand = TextBoxCommandCommand10.Text;
-                if ((bool)CheckBoxBold10.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow10.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin10.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold10.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow10.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin10.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand10.Text);
 
             }
@@ -459,9 +459,9 @@ namespace BridaVio
                 IsChecked = ImageOn11.IsVisible;
                 TextBoxName = TextBoxCommandText11.Text;
                 TextBoxCommand = TextBoxCommandCommand11.Text;
-                if ((bool)CheckBoxBold11.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow11.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin11.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold11.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow11.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin11.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand11.Text);
 
             }
@@ -472,9 +472,9 @@ namespace BridaVio
                 IsChecked = ImageOn12.IsVisible;
                 TextBoxName = TextBoxCommandText12.Text;
                 TextBoxCommand = TextBoxCommandCommand12.Text;
-                if ((bool)CheckBoxBold12.IsChecked == true) { BoldChecked = true; }
-                if ((bool)CheckBoxWindow12.IsChecked == true) { WindowChecked = true; }
-                if ((bool)CheckBoxAdmin12.IsChecked == true) { AdminChecked = true; }
+                if (CheckBoxBold12.IsChecked == true) { BoldChecked = true; }
+                if (CheckBoxWindow12.IsChecked == true) { WindowChecked = true; }
+                if (CheckBoxAdmin12.IsChecked == true) { AdminChecked = true; }
                 FileString = myMainWindow.GetFileStringForExport(TextBoxCommandCommand12.Text);
 
             }

@@ -2,14 +2,13 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using System.Windows.Markup;
 
 namespace BridaVio
 {
     /// <summary>
     /// Interaction logic for ImportDlgBox.xaml
     /// </summary>
-    public partial class ImportDlgBox : Window, IComponentConnector
+    public partial class ImportDlgBox : Window
     {
         public MainWindow myMainWindow = (MainWindow)System.Windows.Application.Current.MainWindow;
 

@@ -1176,5 +1176,5 @@ namespace BridaVio
 			return result;
 		}
 
-	} // ende class MainWindow : Window, IComponentConnector
+	} // ende class MainWindow : Window
 } // end namespace BridaVio
