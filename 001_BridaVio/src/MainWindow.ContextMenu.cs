@@ -48,12 +48,12 @@ namespace BridaVio
             // kept.
             if ( File.Exists( localappdata + "\\temp\\unknownIP\\" + ip + ".txt" ) )
             {
-                string help7 = ReadFirstLine( localappdata + "\\temp\\unknownIP\\" + ip + ".txt" );
-                if ( IsIpAddress( help7 ) )
+                string ergebnis = ReadFirstLine( localappdata + "\\temp\\unknownIP\\" + ip + ".txt" );
+                if ( IsIpAddress( ergebnis ) )
                 {
                     DateiLoeschen( localappdata + "\\temp\\unknownIP\\" + ip + ".txt" );
                 }
-                return help7;
+                return ergebnis;
             }
 
             // For a device still marked unknown, each call moves the marker one step: "unbekannt"
@@ -89,11 +89,11 @@ namespace BridaVio
                         }
                         else
                         {
-                            string help7 = ReadFirstLine( localappdata + "\\temp\\unknownIP\\" + teiln.Name + ".txt" );
-                            if ( help7 != "unknown" )
+                            string ergebnis = ReadFirstLine( localappdata + "\\temp\\unknownIP\\" + teiln.Name + ".txt" );
+                            if ( ergebnis != "unknown" )
                             {
                                 DateiLoeschen( localappdata + "\\temp\\unknownIP\\" + teiln.Name + ".txt" );
-                                return help7;
+                                return ergebnis;
                             }
                         }
 

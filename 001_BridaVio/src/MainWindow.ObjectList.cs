@@ -354,12 +354,12 @@ namespace BridaVio
 				DateTime der_Zeitpunkt = System.DateTime.Now;
 
 				// Status mit dem bisherigen Listeneintrag und den Ping-Monitoren abgleichen:
-				foreach (Teilnehmer test in ListViewObjects.Items)
+				foreach (Teilnehmer listeneintrag in ListViewObjects.Items)
 				{
 					string monitor_flag = "";
 					for (int i = 0; i < anzahl_PingMonitore_IfExists; i++)
 					{
-						if (test.Name.ToLower() == PingMonitore_IfExists[i].ToLower())
+						if (listeneintrag.Name.ToLower() == PingMonitore_IfExists[i].ToLower())
 						{
 							monitor_flag = "(Monitor+) ";
 						}
@@ -368,7 +368,7 @@ namespace BridaVio
 					{
 						for (int i = 0; i < anzahl_PingMonitore_IfNotExists; i++)
 						{
-							if (test.Name.ToLower() == PingMonitore_IfNotExists[i].ToLower())
+							if (listeneintrag.Name.ToLower() == PingMonitore_IfNotExists[i].ToLower())
 							{
 								monitor_flag = "(Monitor-) ";
 							}
@@ -378,24 +378,24 @@ namespace BridaVio
 					{
 						for (int i = 0; i < anzahl_PingMonitore_IfStatusChange; i++)
 						{
-							if (test.Name.ToLower() == PingMonitore_IfStatusChange[i].ToLower() && test.Name.ToLower() == PingMonitore_IfStatusChange[i].ToLower())
+							if (listeneintrag.Name.ToLower() == PingMonitore_IfStatusChange[i].ToLower())
 							{
 								monitor_flag = "(Monitor+-) ";
 							}
 						}
 					}
 
-					if (test.Name == all_files.Name)
+					if (listeneintrag.Name == all_files.Name)
 					{
-						string test_1 = test.Name;
-						string ip_address = test.IP;
-						string test_3 = "";
-						if (test.Beschreibung.Trim() != "")
+						string eintrag_name = listeneintrag.Name;
+						string ip_address = listeneintrag.IP;
+						string beschreibung_zusatz = "";
+						if (listeneintrag.Beschreibung.Trim() != "")
 						{
-							test_3 = " (" + test.Beschreibung + ")";
+							beschreibung_zusatz = " (" + listeneintrag.Beschreibung + ")";
 						}
 
-						if (test.IP.ToLower().Contains(gls("unbekannt"))) antwort = gls("keine Antwort");
+						if (listeneintrag.IP.ToLower().Contains(gls("unbekannt"))) antwort = gls("keine Antwort");
 
 						// wenn das Objekt nicht im Ping-Monitor steht oder wenn es im Ping-Monitor steht und Antwort nicht positiv ist;
 						//   Prüfung vorher, ob Datei leer
@@ -403,9 +403,9 @@ namespace BridaVio
 						// sonst, wenn positive Antwort aus dem PingMonitor steht, nicht melden, dann bleibt der gesetzte Zustand bestehen
 
 						// antwortet <--> antwortet
-						if (antwort.ToLower().Contains(gls("antwortet")) && test.Status.ToLower().Contains(gls("antwortet")))
+						if (antwort.ToLower().Contains(gls("antwortet")) && listeneintrag.Status.ToLower().Contains(gls("antwortet")))
 						{
-							antwort = test.Status;
+							antwort = listeneintrag.Status;
 
 							// den Monitor-Prefixe zerstoeren, falls vorhanden
 							antwort = antwort.Replace("(Monitor+) ", "");
@@ -414,18 +414,18 @@ namespace BridaVio
 							antwort = monitor_flag + antwort;
 
 							// der Monitor wird informiert, falls das Objekt in der Monitorliste (+) steht
-							if (antwort.Contains("(Monitor+)")) PingNotifier("antwort", test.Name, test.Beschreibung);
+							if (antwort.Contains("(Monitor+)")) PingNotifier("antwort", listeneintrag.Name, listeneintrag.Beschreibung);
 						}
 
 						// wird ermittelt... <--> antwortet
-						if (antwort.ToLower().Contains(gls("antwortet")) && test.Status.ToLower().Contains(gls("wird ermittelt...")))
+						if (antwort.ToLower().Contains(gls("antwortet")) && listeneintrag.Status.ToLower().Contains(gls("wird ermittelt...")))
 						{
 							antwort = gls("antwortet seit ") + der_Zeitpunkt.ToString() + gls(" (immer)");
-							if (gl_NoLogging == 0) logg("+ " + test_1 + test_3 + " [" + ip_address + gls("] antwortet (") + antwortzeit.Trim() + ")");
+							if (gl_NoLogging == 0) logg("+ " + eintrag_name + beschreibung_zusatz + " [" + ip_address + gls("] antwortet (") + antwortzeit.Trim() + ")");
 						}
 
 						// keine Antwort <--> antwortet
-						if (antwort.ToLower().Contains(gls("antwortet")) && test.Status.ToLower().Contains(gls("keine antwort")))
+						if (antwort.ToLower().Contains(gls("antwortet")) && listeneintrag.Status.ToLower().Contains(gls("keine antwort")))
 						{
 							if (sound == true) Console.Beep(500, 200);
 							antwort = gls("antwortet seit ") + der_Zeitpunkt.ToString();
@@ -437,17 +437,17 @@ namespace BridaVio
 							antwort = monitor_flag + antwort;
 
 							// der Monitor wird informiert, falls das Objekt in der Monitorliste (+) steht
-							if (antwort.Contains("(Monitor+)")) PingNotifier("antwort", test.Name, test.Beschreibung);
-							if (antwort.Contains("(Monitor+-)")) PingNotifier("antwort_statuswechsel", test.Name, test.Beschreibung);
+							if (antwort.Contains("(Monitor+)")) PingNotifier("antwort", listeneintrag.Name, listeneintrag.Beschreibung);
+							if (antwort.Contains("(Monitor+-)")) PingNotifier("antwort_statuswechsel", listeneintrag.Name, listeneintrag.Beschreibung);
 
-							if (gl_NoLogging == 0) logg("+ " + test_1 + test_3 + " [" + ip_address + gls("] antwortet jetzt (") + antwortzeit.Trim() + ")");
+							if (gl_NoLogging == 0) logg("+ " + eintrag_name + beschreibung_zusatz + " [" + ip_address + gls("] antwortet jetzt (") + antwortzeit.Trim() + ")");
 						}
 
 
 						// keine Antwort <--> keine Antwort
-						if (antwort.ToLower().Contains(gls("keine antwort")) && test.Status.ToLower().Contains(gls("keine antwort")))
+						if (antwort.ToLower().Contains(gls("keine antwort")) && listeneintrag.Status.ToLower().Contains(gls("keine antwort")))
 						{
-							antwort = test.Status;
+							antwort = listeneintrag.Status;
 							// den Monitor-Prefixe zerstoeren, falls vorhanden
 							antwort = antwort.Replace("(Monitor+) ", "");
 							antwort = antwort.Replace("(Monitor-) ", "");
@@ -455,19 +455,19 @@ namespace BridaVio
 							antwort = monitor_flag + antwort;
 
 							// der Monitor wird informiert, falls das Objekt in der Monitorliste (+) steht
-							if (antwort.Contains("(Monitor-)")) PingNotifier("keineantwort", test.Name, test.Beschreibung);
+							if (antwort.Contains("(Monitor-)")) PingNotifier("keineantwort", listeneintrag.Name, listeneintrag.Beschreibung);
 						}
 
 						// wird ermittelt... <--> keine Antwort
-						if (antwort.ToLower().Contains(gls("keine antwort")) && test.Status.ToLower().Contains(gls("wird ermittelt...")))
+						if (antwort.ToLower().Contains(gls("keine antwort")) && listeneintrag.Status.ToLower().Contains(gls("wird ermittelt...")))
 						{
 							antwort = gls("keine Antwort seit ") + der_Zeitpunkt.ToString() + gls(" (nie)");
 							if (!antwort.Contains("(Monitor+)")) antwort = monitor_flag + antwort;
-							if (gl_NoLogging == 0) logg("- " + test_1 + test_3 + " [" + ip_address + gls("] keine Antwort"));
+							if (gl_NoLogging == 0) logg("- " + eintrag_name + beschreibung_zusatz + " [" + ip_address + gls("] keine Antwort"));
 						}
 
 						// antwortet <--> keine Antwort
-						if (antwort.ToLower().Contains(gls("keine antwort")) && test.Status.ToLower().Contains(gls("antwortet")))
+						if (antwort.ToLower().Contains(gls("keine antwort")) && listeneintrag.Status.ToLower().Contains(gls("antwortet")))
 						{
 							if (sound == true) Console.Beep(2000, 300);
 							antwort = gls("keine Antwort seit ") + der_Zeitpunkt.ToString();
@@ -479,21 +479,21 @@ namespace BridaVio
 							antwort = monitor_flag + antwort;
 
 							// der Monitor wird informiert, falls das Objekt in der Monitorliste (+) steht
-							if (antwort.Contains("(Monitor-)")) PingNotifier("keineantwort", test.Name, test.Beschreibung);
-							if (antwort.Contains("(Monitor+-)")) PingNotifier("keineantwort_statuswechsel", test.Name, test.Beschreibung);
+							if (antwort.Contains("(Monitor-)")) PingNotifier("keineantwort", listeneintrag.Name, listeneintrag.Beschreibung);
+							if (antwort.Contains("(Monitor+-)")) PingNotifier("keineantwort_statuswechsel", listeneintrag.Name, listeneintrag.Beschreibung);
 
-							if (gl_NoLogging == 0) logg("- " + test_1 + test_3 + " [" + ip_address + gls("] keine Antwort mehr"));
+							if (gl_NoLogging == 0) logg("- " + eintrag_name + beschreibung_zusatz + " [" + ip_address + gls("] keine Antwort mehr"));
 						}
 
 						// nicht lesbar
 						if (antwort.ToLower().Contains(gls("nicht lesbar")))
 						{
-							antwort = test.Status;
-							antwortzeit = test.Zugriffszeit;
-							farbe = test.Farbe;
+							antwort = listeneintrag.Status;
+							antwortzeit = listeneintrag.Zugriffszeit;
+							farbe = listeneintrag.Farbe;
 						}
 
-					} // end if (test.Name == all_files.Name)
+					} // end if (listeneintrag.Name == all_files.Name)
 				} // end foreach ListViewObjects.Items to prove Monitor
 
 
@@ -1079,10 +1079,6 @@ namespace BridaVio
 		{
 			if (pause == true) return "";
 
-			char tab_char = '\t';
-			string test1 = tab_char.ToString();
-			string test2 = tab_char.ToString();
-			string test3 = tab_char.ToString();
 			DateTime dt = System.DateTime.Now;
 			string datum = dt.ToShortDateString();
 			datum = ReplaceSlashByMinus(datum);
@@ -1101,16 +1097,6 @@ namespace BridaVio
 
 			foreach (Teilnehmer item in ListViewObjects.Items)
 			{
-				// creating synchronization (find corresponding tabs back again, which one have to be removed, and which ones left alone to get search-ability)
-				test1 = tab_char.ToString(); // one tab
-				test2 = tab_char.ToString(); // one tab
-				test3 = tab_char.ToString(); // one tab
-				if (item.Name.Length < 8) test1 = test1 + test1; // two tabs, because of name.length < 8
-				if (item.Name.Length > 15) test2 = test2.Substring(1);  // remove one tab, because of name.length > 15
-				if (item.Beschreibung.Trim().Length < 8) test3 = test3 + test3;
-				if (item.Zugriffszeit.Trim().Length < 8) test2 = test2 + test2 + test2 + test2;
-
-
 				protokollManager.WriteLine("|" +
 								item.Name + TabsToInsert(item.Name) +
 								"|" + item.Beschreibung + TabsToInsert(item.Beschreibung) +

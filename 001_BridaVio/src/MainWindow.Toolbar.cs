@@ -158,9 +158,7 @@ public partial class MainWindow :Window {
 		// character plus "Name:", and Trim removes the padding. When several lines contain
 		// "name:", the last one wins.
 		string[] myArray = output.Split('\r');
-		string t = "";
-		foreach (string t_loopVariable in myArray) {
-			t = t_loopVariable;
+		foreach (string t in myArray) {
 			if (t.ToLower().Contains("name:")) {
 				dnsname = t.Substring(6).Trim();
 			}

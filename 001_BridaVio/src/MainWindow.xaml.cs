@@ -465,10 +465,10 @@ namespace BridaVio {
 						try {
 							// A row whose file cannot be written is skipped, and the remaining
 							// rows are still processed.
-							StreamWriter Schreiber3 = new StreamWriter(pfad + "\\" + fieldZero, false, System.Text.Encoding.Default);
-							Schreiber3.WriteLine(fieldOne);
-							Schreiber3.WriteLine(fieldThree + "|");
-							Schreiber3.Close();
+							StreamWriter Schreiber = new StreamWriter(pfad + "\\" + fieldZero, false, System.Text.Encoding.Default);
+							Schreiber.WriteLine(fieldOne);
+							Schreiber.WriteLine(fieldThree + "|");
+							Schreiber.Close();
 						} catch (Exception) {
 						}
 					}
@@ -487,8 +487,8 @@ namespace BridaVio {
 					if (s2.Contains(" ")) {
 						s2 = s2.Substring(0, s2.IndexOf(" "));
 					}
-					StreamWriter Schreiber3 = new StreamWriter(pfad + "\\" + TrimBlankTab1013(s2), false, System.Text.Encoding.Default);
-					Schreiber3.Close();
+					StreamWriter Schreiber = new StreamWriter(pfad + "\\" + TrimBlankTab1013(s2), false, System.Text.Encoding.Default);
+					Schreiber.Close();
 				}
 				LabelAdd.Visibility = Visibility.Hidden;
 				// On success this returns, so the code below only runs after this loop has thrown,
@@ -502,9 +502,9 @@ namespace BridaVio {
 			if (clipboardcontent.Contains(" ") == false && clipboardcontent.Length < 30) {
 				// keine leerzeichen und nicht zuuu lang
 				try {
-					StreamWriter Schreiber3 = new StreamWriter(pfad + "\\" + clipboardcontent, false, System.Text.Encoding.Default);
-					Schreiber3.WriteLine(dnsname);
-					Schreiber3.Close();
+					StreamWriter Schreiber = new StreamWriter(pfad + "\\" + clipboardcontent, false, System.Text.Encoding.Default);
+					Schreiber.WriteLine(dnsname);
+					Schreiber.Close();
 				} catch (Exception) {
 				}
 			} else {
@@ -516,9 +516,9 @@ namespace BridaVio {
 					try {
 						dnsname = GetDnsNameFromIp(FoundIpAddresses[i]);
 						if (dnsname.Length > 0) {
-							StreamWriter Schreiber3 = new StreamWriter(pfad + "\\" + FoundIpAddresses[i], false, System.Text.Encoding.Default);
-							Schreiber3.WriteLine(dnsname);
-							Schreiber3.Close();
+							StreamWriter Schreiber = new StreamWriter(pfad + "\\" + FoundIpAddresses[i], false, System.Text.Encoding.Default);
+							Schreiber.WriteLine(dnsname);
+							Schreiber.Close();
 						}
 					} catch (Exception) {
 					}
