@@ -12,7 +12,7 @@ namespace BridaVio
 	public partial class FilterDlgBox : Window
 	{
 		public MainWindow myMainWindow = (MainWindow)Application.Current.MainWindow;
-		private DispatcherTimer Timer1Sec = new DispatcherTimer();
+		private DispatcherTimer FocusTimer = new DispatcherTimer();
 		private bool gl_FocusDone = false;
 
 
@@ -21,15 +21,15 @@ namespace BridaVio
 			this.Owner = Application.Current.MainWindow;
 			InitializeComponent();
 			
-			// Despite the name, the interval is 500 ms; the timer fires once and stops itself.
-			Timer1Sec.Interval = new TimeSpan(0, 0, 0, 0, 500);
-			Timer1Sec.Start();
+			// The timer fires once after 500 ms and stops itself.
+			FocusTimer.Interval = new TimeSpan(0, 0, 0, 0, 500);
+			FocusTimer.Start();
 			// Start before subscribing is harmless, since the first tick cannot arrive until this
 			// constructor returns to the dispatcher.
-			Timer1Sec.Tick += new EventHandler(Timer1Sec_tick);
+			FocusTimer.Tick += new EventHandler(FocusTimer_tick);
 		}
 
-		private void Timer1Sec_tick(object sender, EventArgs e)
+		private void FocusTimer_tick(object sender, EventArgs e)
 		{
 			// Focusing the cancel button and then the combo box forces the focus visuals to
 			// refresh once the window is shown; gl_FocusDone guards against a repeat.
@@ -40,7 +40,7 @@ namespace BridaVio
 			}
 			gl_FocusDone = true;
 
-			Timer1Sec.Stop();
+			FocusTimer.Stop();
 		}
 
 		private void ButtonOK_Click(object sender, RoutedEventArgs e)

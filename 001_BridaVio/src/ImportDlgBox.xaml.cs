@@ -41,10 +41,7 @@ namespace BridaVio
             }
         }
 
-        /// <summary>
-        /// Wired to the Cancel button despite its name; it closes the dialog with false.
-        /// </summary>
-        private void ButtonOK_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void ButtonCancel_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             this.DialogResult = false;
         }

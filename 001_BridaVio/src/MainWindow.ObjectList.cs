@@ -541,7 +541,7 @@ namespace BridaVio
 					string[] filter_element = ButtonFilter.Content.ToString().Split('|');	// Filter-Text an senkrechten Strichen aufsplitten
 					foreach (string one_part in filter_element)
 					{
-						if (all_files.Name.ToString().ToLower().Contains(one_part.ToLower())) anzeigen = true;
+						if (all_files.Name.ToLower().Contains(one_part.ToLower())) anzeigen = true;
 						if (beschreibung.ToLower().Contains(one_part.ToLower())) anzeigen = true;
 						if (ip.ToLower().Contains(one_part.ToLower())) anzeigen = true;
 						if (s_mac.ToLower().Contains(one_part.ToLower())) anzeigen = true;
@@ -560,13 +560,13 @@ namespace BridaVio
 				if (anzeigen)
 				{
 					if (ip == "unknown") ip = gls("unbekannt");
-					treeItemList.Add(new Teilnehmer { Name = all_files.Name.ToString(), Beschreibung = beschreibung, IP = ip, Mac = s_mac, Vendor = s_vendor, Status = antwort, Zugriffszeit = antwortzeit, Farbe = farbe });
+					treeItemList.Add(new Teilnehmer { Name = all_files.Name, Beschreibung = beschreibung, IP = ip, Mac = s_mac, Vendor = s_vendor, Status = antwort, Zugriffszeit = antwortzeit, Farbe = farbe });
 				}
 
 				// wenn Hostname nicht aufloesbar
 				if (ip.Contains(gls("unbekannt"))) gl_DnsError++;
 
-				pruefArray.Add(all_files.Name.ToString());
+				pruefArray.Add(all_files.Name);
 
 			} // end foreach (System.IO.FileInfo all_files in folder.GetFiles())
 
@@ -682,7 +682,7 @@ namespace BridaVio
 
 			foreach (System.IO.FileInfo all_files in folder.GetFiles())
 			{
-				fileName = all_files.Name.ToString();
+				fileName = all_files.Name;
 
 				if (pause == false)
 				{
@@ -697,7 +697,7 @@ namespace BridaVio
 						startInfo_ping.WindowStyle = ProcessWindowStyle.Normal;
 
 						// Text für die Datei wird generiert:
-						string ping_argument = "/c ping -4 -n 1 -w " + (timeout).ToString() + " \"" + fileName + "\" >\"" + pfad + "\\temp\\" + fileName + ".txt\"";
+						string ping_argument = "/c ping -4 -n 1 -w " + timeout.ToString() + " \"" + fileName + "\" >\"" + pfad + "\\temp\\" + fileName + ".txt\"";
 						startInfo_ping.Arguments = ping_argument;
 
 						// Pings werden gestartet. (piep-piep-piep)

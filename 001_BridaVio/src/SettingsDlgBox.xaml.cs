@@ -79,7 +79,7 @@ namespace BridaVio
         private void ButtonOK_Click(object sender, RoutedEventArgs e)
         {
             // The numeric check comes first so int.Parse below cannot throw on text like "abc".
-            if (myMainWindow.isNumeric(TextBoxPingMonitorThreshold.Text.ToString(), NumberStyles.Integer) == false)
+            if (myMainWindow.isNumeric(TextBoxPingMonitorThreshold.Text, NumberStyles.Integer) == false)
             {
                 System.Windows.MessageBox.Show(myMainWindow.gls("PingMonitor threshold: Please specify value from 1 to 999."));
                 return;
