@@ -62,15 +62,9 @@ namespace BridaVio
 			}
 			else
 			{
-				List<Teilnehmer> p = new List<Teilnehmer>();
 				// das Ermitteln der Anzahl der Objekt-Dateien passiert genau hier, danach wird geguckt, ob die sich geändert hat
 				// ob also direkt aus dem BridaVio heraus oder von Aussen/von Hand in den Ordner Objects etwas verändert worden ist
-				ArrayList l = new ArrayList();
-				foreach (System.IO.FileInfo f in folder.GetFiles())
-				{
-					l.Add(p);
-				}
-				anzahlDaten = l.Count;
+				anzahlDaten = GetDevicesCountFromFilesystem();
 				if (anzahlDaten != uebergabevar)
 				{
 					// wenn die Zahl der Objekte sich geaendert hat, ist was passiert, also neu aufbauen
@@ -763,7 +757,6 @@ namespace BridaVio
 			DlgBox.Title = gls("Hinzufügen");
 			DlgBox.LabelAll.Content = gls("Objekte hinzufügen");
 			DlgBox.RadioButtonSingle.Content = gls("Einzelnes Objekt hinzufügen");
-			DlgBox.LabelAll.Content = gls("Objekte hinzufügen");
 			DlgBox.LabelObjektname.Content = gls("Objektname:");
 			DlgBox.LabelBeschreibung.Content = gls("Beschreibung:");
 			DlgBox.RadioButtonRange.Content = gls("Bereich scannen");
@@ -859,7 +852,7 @@ namespace BridaVio
 					}
 					gl_we_are_in_scanmode = true;
 
-					LabelScan.Content = LabelScan.Content = gls("Bereich wird gescannt...");
+					LabelScan.Content = gls("Bereich wird gescannt...");
 					LabelScan.Visibility = System.Windows.Visibility.Visible;
 
 
@@ -1037,7 +1030,6 @@ namespace BridaVio
 		private void markierte_Elemente_sichern()
 		{
 			// Funktion, um markierte Objekte zwischenzuspeichern:
-			int anz_zeilen = ListViewObjects.Items.Count;
 			int s = 0;
 			foreach (Teilnehmer item in ListViewObjects.SelectedItems)
 			{
@@ -1092,7 +1084,7 @@ namespace BridaVio
 			//	  |█PC-02              |█Projektraum        |█10.1.1.20      |█            |█    -|█keine Antwort
 			//	  |█PC-02              |█Projektraum        |█10.1.1.20      |█            |  37ms|█antwortet
 
-			// StreamWrieter mit<False> überschreibt den Inhalt der Datei in jedem Falle.
+			// StreamWriter mit <false> überschreibt den Inhalt der Datei in jedem Falle.
 			StreamWriter protokollManager = new StreamWriter(pfad + "\\Snapshots\\" + dateiname, false, Encoding.Default);
 
 			foreach (Teilnehmer item in ListViewObjects.Items)
