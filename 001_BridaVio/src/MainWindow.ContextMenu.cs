@@ -579,7 +579,6 @@ namespace BridaVio
                 dlg.LabelBeschreibung.Content = gls( "Beschreibung:" );
                 dlg.LabelIp.Content = gls( "IP-Adresse:" );
                 dlg.LabelMac.Content = gls( "Mac-Adresse:" );
-                dlg.LabelBeschreibung.Content = gls( "Beschreibung:" );
                 dlg.LabelVendor.Content = gls( "Hersteller:" );
                 dlg.ButtonAbbrechen.Content = gls( "Abbrechen" );
 

@@ -75,11 +75,8 @@ public partial class MainWindow :Window {
 	/// </summary>
 	string AddIpAddressesToList(string ClipText) {
 		string foundips = "";
-		string word = "abc";
-		string oldword = "something_stupid";
 		string t = "";
 		bool ip_was_found = false;
-		IsIpAddress(ClipText);
 		FoundIpAddresses_counter = 0;
 		for (int i = 0; i < ClipText.Length; i++) {
 			ip_was_found = false;
@@ -93,9 +90,6 @@ public partial class MainWindow :Window {
 						sw1.Close();
 						FoundIpAddresses[FoundIpAddresses_counter] = t;
 						FoundIpAddresses_counter++;
-						word = t;
-						word.Contains(oldword);
-						oldword = word;
 						ip_was_found = true;
 						// With k at most 15, subtracting 10 and the loop's own decrement leave k
 						// below 7, so the first match ends the inner loop.
@@ -185,7 +179,7 @@ public partial class MainWindow :Window {
 			proc.Start();
 		}
 		catch (Exception ex1) {
-			_ = MessageBox.Show(ex1.Message + " " + (owndir + "\\BridaVioHelper.exe"));
+			MessageBox.Show(ex1.Message + " " + (owndir + "\\BridaVioHelper.exe"));
 		}
 	}
 
@@ -301,7 +295,7 @@ public partial class MainWindow :Window {
 									file1.Close();
 								}
 								catch (Exception ex1) {
-									_ = MessageBox.Show(ex1.Message);
+									MessageBox.Show(ex1.Message);
 								}
 								streamreader1.Close();
 							}
@@ -363,7 +357,7 @@ public partial class MainWindow :Window {
 			myProc.Close();
 		}
 		catch (Exception ex) {
-			_ = MessageBox.Show(ex.Message);
+			MessageBox.Show(ex.Message);
 		}
 	}
 
@@ -381,7 +375,7 @@ public partial class MainWindow :Window {
 			myProc.Close();
 		}
 		catch (Exception ex1) {
-			_ = MessageBox.Show(ex1.Message);
+			MessageBox.Show(ex1.Message);
 		}
 	}
 
@@ -402,7 +396,7 @@ public partial class MainWindow :Window {
 			proc.Start();
 		}
 		catch (Exception ex1) {
-			_ = MessageBox.Show(ex1.Message);
+			MessageBox.Show(ex1.Message);
 		}
 	}
 
@@ -470,7 +464,7 @@ public partial class MainWindow :Window {
 		try {
 			StreamReader streamreader1 = new StreamReader(filename1, Encoding.Default);
 			name1 = streamreader1.ReadLine();
-			_ = streamreader1.ReadLine();
+			streamreader1.ReadLine();
 			if (name1 == null) {
 				name1 = "";
 			}
@@ -485,7 +479,7 @@ public partial class MainWindow :Window {
 			file1.Close();
 		}
 		catch (Exception ex1) {
-			_ = MessageBox.Show(ex1.Message);
+			MessageBox.Show(ex1.Message);
 		}
 	}
 
@@ -521,9 +515,6 @@ public partial class MainWindow :Window {
 	string DeleteFirstWord(string string1) {
 		string t = "";
 		int pos1 = string1.IndexOf(" ");
-		int pos2 = string1.IndexOf('\t');
-		if (pos2 > -1) {
-		}
 		if (pos1 > -1) {
 			t = string1.Substring(pos1).Trim();
 		}
@@ -603,14 +594,12 @@ public partial class MainWindow :Window {
 
 	void DeleteRedObjectsManually() {
 		string t = gls("Alle roten Objekte entfernen?");
-		int RedObjectsCounter = 0;
 		if (MessageBox.Show(t, gls("Objekte löschen"), MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.No) {
 			return;
 		}
 		foreach (Teilnehmer TeilnehmerItem in ListViewObjects.Items) {
 			if (TeilnehmerItem.Zugriffszeit.Contains(gls("Zeitüberschreitung"))) {
 				try {
-					RedObjectsCounter++;
 					if (File.Exists(pfad + "\\" + TeilnehmerItem.Name)) {
 						File.Delete(pfad + "\\" + TeilnehmerItem.Name);
 						DeleteFile(localappdata + "\\temp\\StatusGreen\\" + TeilnehmerItem.Name + ".txt");
@@ -633,14 +622,12 @@ public partial class MainWindow :Window {
 
 	void DeleteGreenObjectsManually() {
 		string t = gls("Alle grünen Objekte entfernen?");
-		int GreenObjectsCounter = 0;
 		if (MessageBox.Show(t, gls("Objekte löschen"), MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.No) {
 			return;
 		}
 		foreach (Teilnehmer TeilnehmerItem in ListViewObjects.Items) {
 			if (!TeilnehmerItem.Zugriffszeit.Contains(gls("Zeitüberschreitung"))) {
 				try {
-					GreenObjectsCounter++;
 					if (File.Exists(pfad + "\\" + TeilnehmerItem.Name)) {
 						File.Delete(pfad + "\\" + TeilnehmerItem.Name);
 						DeleteFile(localappdata + "\\temp\\StatusGreen\\" + TeilnehmerItem.Name + ".txt");
@@ -685,9 +672,8 @@ public partial class MainWindow :Window {
 	}
 
 	void ImageSnapshotNow_MouseUp(object sender, MouseButtonEventArgs e) {
-		string part1 = "";
-		part1 = SnapshotErstellen();
-		Process.Start("notepad.exe", pfad + "\\Snapshots\\" + part1);
+		string dateiname = SnapshotErstellen();
+		Process.Start("notepad.exe", pfad + "\\Snapshots\\" + dateiname);
 	}
 
 	/// <summary>
@@ -729,12 +715,12 @@ public partial class MainWindow :Window {
 	}
 
 	void Wol_ContextMenu(object sender, RoutedEventArgs e) {
-		WolDlgBox wolb1 = new WolDlgBox();
-		wolb1.LabelSubnetMask.Content = gls("Subnetzmaske für Wake-On-Lan:");
-		wolb1.CheckBoxPing.Content = gls("Ping auf Objekte ausführen");
-		wolb1.ButtonOK.Content = gls("Aufwecken");
-		wolb1.ButtonCancel.Content = gls("Abbrechen");
-		wolb1.TextBlockWakeOnLan.Text = gls("Erfahren Sie, wie Sie Ihre Clients und das Netzwerk für Wake-On-Lan fit machen");
+		WolDlgBox WolDlgBoxItem = new WolDlgBox();
+		WolDlgBoxItem.LabelSubnetMask.Content = gls("Subnetzmaske für Wake-On-Lan:");
+		WolDlgBoxItem.CheckBoxPing.Content = gls("Ping auf Objekte ausführen");
+		WolDlgBoxItem.ButtonOK.Content = gls("Aufwecken");
+		WolDlgBoxItem.ButtonCancel.Content = gls("Abbrechen");
+		WolDlgBoxItem.TextBlockWakeOnLan.Text = gls("Erfahren Sie, wie Sie Ihre Clients und das Netzwerk für Wake-On-Lan fit machen");
 		string subnetmask = "";
 		try {
 			StreamReader sr1 = new StreamReader(pfad + "\\Options\\SubnetMask.txt", Encoding.Default);
@@ -743,16 +729,16 @@ public partial class MainWindow :Window {
 			while (sr1.Peek() != -1) {
 				subnetmask = sr1.ReadLine();
 				if (subnetmask.Length > 3) {
-					wolb1.TextBoxSubnetMask.Text = subnetmask;
+					WolDlgBoxItem.TextBoxSubnetMask.Text = subnetmask;
 				}
 			}
 			sr1.Close();
 		}
 		catch (Exception) {
 		}
-		if (wolb1.TextBoxSubnetMask.Text == "") {
-			wolb1.TextBoxSubnetMask.Text = "255.255.255.0";
-			wolb1.TextBoxSubnetMask.SelectAll();
+		if (WolDlgBoxItem.TextBoxSubnetMask.Text == "") {
+			WolDlgBoxItem.TextBoxSubnetMask.Text = "255.255.255.0";
+			WolDlgBoxItem.TextBoxSubnetMask.SelectAll();
 		}
 		int ObjectsToWakeUpCount = 0;
 		int ObjectsNoMacCount = 0;
@@ -767,30 +753,30 @@ public partial class MainWindow :Window {
 			}
 			AllSelectedObjects += 1;
 		}
-		wolb1.LabelAll.Content = AllSelectedObjects.ToString() + gls(" Objekt(e) ausgewählt");
-		wolb1.LabelWakup.Content = gls("Objekte, die geweckt werden können: ") + ObjectsToWakeUpCount.ToString();
-		wolb1.LabelNoMac.Content = gls("Objekte ohne gültige Mac-Adresse: ") + ObjectsNoMacCount.ToString();
+		WolDlgBoxItem.LabelAll.Content = AllSelectedObjects.ToString() + gls(" Objekt(e) ausgewählt");
+		WolDlgBoxItem.LabelWakup.Content = gls("Objekte, die geweckt werden können: ") + ObjectsToWakeUpCount.ToString();
+		WolDlgBoxItem.LabelNoMac.Content = gls("Objekte ohne gültige Mac-Adresse: ") + ObjectsNoMacCount.ToString();
 		if (ObjectsToWakeUpCount == 0) {
-			wolb1.ButtonOK.IsEnabled = false;
+			WolDlgBoxItem.ButtonOK.IsEnabled = false;
 		}
 		if (ObjectsNoMacCount > 0) {
-			wolb1.LabelNoMac.Foreground = Brushes.Red;
-			wolb1.LabelArrow.Foreground = Brushes.Red;
+			WolDlgBoxItem.LabelNoMac.Foreground = Brushes.Red;
+			WolDlgBoxItem.LabelArrow.Foreground = Brushes.Red;
 		}
 		else {
-			wolb1.LabelNoMac.Foreground = Brushes.Green;
-			wolb1.LabelArrow.Foreground = Brushes.Green;
+			WolDlgBoxItem.LabelNoMac.Foreground = Brushes.Green;
+			WolDlgBoxItem.LabelArrow.Foreground = Brushes.Green;
 		}
 
 		// The flag stays set while the modal dialog is open and is cleared at the end whatever the
 		// result.
 		gl_DialogBoxIsOpened = true;
-		_ = wolb1.ShowDialog();
-		if (wolb1.DialogResult.HasValue) {
-			if (wolb1.DialogResult.Value) {
+		WolDlgBoxItem.ShowDialog();
+		if (WolDlgBoxItem.DialogResult.HasValue) {
+			if (WolDlgBoxItem.DialogResult.Value) {
 				try {
 					StreamWriter sw1 = new StreamWriter(pfad + "\\Options\\SubnetMask.txt", false, Encoding.Default);
-					sw1.WriteLine(wolb1.TextBoxSubnetMask.Text);
+					sw1.WriteLine(WolDlgBoxItem.TextBoxSubnetMask.Text);
 					sw1.Close();
 				}
 				catch (Exception) {
@@ -799,7 +785,7 @@ public partial class MainWindow :Window {
 					string hostname = TeilnehmerItem.Name;
 					string mac = TeilnehmerItem.Mac;
 					string ip = Hostname_zu_IP(hostname);
-					string broadcast = Broadcastadresse_Ermitteln(ip, wolb1.TextBoxSubnetMask.Text);
+					string broadcast = Broadcastadresse_Ermitteln(ip, WolDlgBoxItem.TextBoxSubnetMask.Text);
 					// Every value is pasted into the cmd line unquoted, so each one is checked
 					// first.
 					if (TeilnehmerItem.Mac.Length >= 12 && IsSafeForCommandLine(hostname) && IsSafeForCommandLine(mac) && IsSafeForCommandLine(broadcast)) {
@@ -811,7 +797,7 @@ public partial class MainWindow :Window {
 							procStartInfo.UseShellExecute = false;
 							procStartInfo.FileName = "cmd.exe";
 							procStartInfo.WindowStyle = ProcessWindowStyle.Normal;
-							if (!(wolb1.CheckBoxPing.IsChecked == true)) {
+							if (!(WolDlgBoxItem.CheckBoxPing.IsChecked == true)) {
 								// Piping through find with a string that never occurs hides
 								// wol.exe's output in the console.
 								procStartInfo.Arguments = "/c (\"" + owndir + "\\wol.exe\" " + mac + " " + broadcast + ") |find \"abcdef\" "; //startet wol.exe um den Computer anzuschalten
@@ -851,7 +837,7 @@ public partial class MainWindow :Window {
 		}
 		int ObjectsCount = ListViewObjects.SelectedItems.Count;
 		ShutdownDlgBoxItem.LabelCount.Content = ObjectsCount.ToString();
-		_ = ShutdownDlgBoxItem.ShowDialog();
+		ShutdownDlgBoxItem.ShowDialog();
 		if (ShutdownDlgBoxItem.DialogResult.HasValue) {
 			if (ShutdownDlgBoxItem.DialogResult.Value) {
 				foreach (Teilnehmer TeilnehmerItem in ListViewObjects.SelectedItems) {
@@ -937,8 +923,7 @@ public partial class MainWindow :Window {
 		try {
 			ip = Dns.GetHostEntry(Hostname).AddressList[0].ToString();
 		}
-		catch (Exception ex1) {
-			_ = ex1.Message;
+		catch (Exception) {
 		}
 		return ip;
 	}
