@@ -978,7 +978,6 @@ namespace BridaVio
             myDlgBox.Title = myMainWindow.gls("Add");
             myDlgBox.LabelAction.Content = myMainWindow.gls("Command");
             myDlgBox.LabelHeadline.Content = myMainWindow.gls("Add predefined command");
-            myDlgBox.ButtonCancel.Content = myMainWindow.gls("Cancel");
             myDlgBox.ComboBoxAction.SelectedIndex = 0;
             myDlgBox.ComboBoxPosition.SelectedIndex = 0;
 

@@ -531,24 +531,24 @@ namespace BridaVio
         /// </summary>
         private string DeliverString(string text, string trenner)
         {
-            string sTagYears = "";
-            int yearsKeyPos;
-            int sTagYearsPos;
-            string tagyearsname = "[" + trenner + "]";
-            string tagyearsend = "[/" + trenner + "]";
+            string rest = "";
+            int tagStartPos;
+            int tagEndPos;
+            string tagStart = "[" + trenner + "]";
+            string tagEnd = "[/" + trenner + "]";
 
-            yearsKeyPos = text.IndexOf(tagyearsname);
-            if (yearsKeyPos == -1)
+            tagStartPos = text.IndexOf(tagStart);
+            if (tagStartPos == -1)
                 return "";
             // The cut starts right after the opening tag, so the closing tag is searched only in
             // the remaining text. A closing tag that appears before the opening tag is never
             // matched.
-            sTagYears = text.Substring(yearsKeyPos + trenner.Length + 2);
-            sTagYearsPos = sTagYears.IndexOf(tagyearsend);
-            if (sTagYearsPos == -1)
+            rest = text.Substring(tagStartPos + trenner.Length + 2);
+            tagEndPos = rest.IndexOf(tagEnd);
+            if (tagEndPos == -1)
                 return "";
 
-            return sTagYears.Substring(0, sTagYearsPos);
+            return rest.Substring(0, tagEndPos);
         }
 
         private void ImageImport1_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -677,14 +677,13 @@ namespace BridaVio
             // Opens the list of predefined actions. Its captions, buttons and items are translated
             // here before it is shown.
             AddPredefinedActionDlgBox myDialog = new AddPredefinedActionDlgBox("action");
-            myDialog.Title = myMainWindow.gls("About BridaVio");
 
             // Change texts to selected language
             myDialog.ButtonOK.Content = myMainWindow.gls("OK");
             myDialog.ButtonCancel.Content = myMainWindow.gls("Cancel");
             myDialog.ComboBoxAction.Focus();
-            // The item texts go through gls. Lines 663 to 681 must use the same gls keys to
-            // recognize the selection.
+            // The item texts go through gls. The checks after the dialog closes must use the same
+            // gls keys to recognize the selection.
             myDialog.ComboBoxAction.Items.Add(myMainWindow.gls("Jumbo Ping 5000 bytes"));
             myDialog.ComboBoxAction.Items.Add(myMainWindow.gls("Extended logging (Ping)"));
             myDialog.ComboBoxAction.Items.Add(myMainWindow.gls("Extended logging (TCP port check)"));
@@ -708,12 +707,9 @@ namespace BridaVio
                 myDialog.ComboBoxPosition.Items.Add(myMainWindow.gls("12"));
             }
 
-            // This assignment replaces the title set at line 615, so "Add" is the title that is
-            // shown.
             myDialog.Title = myMainWindow.gls("Add");
             myDialog.LabelAction.Content = myMainWindow.gls("Action");
             myDialog.LabelHeadline.Content = myMainWindow.gls("Add predefined action");
-            myDialog.ButtonCancel.Content = myMainWindow.gls("Cancel");
 
             // Default for action
             myDialog.ComboBoxAction.SelectedIndex = 0;
