@@ -57,7 +57,6 @@ namespace BridaVio
 
         private void ButtonOK_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow MyMainWindow = (MainWindow)System.Windows.Application.Current.MainWindow;
             if (RadioButtonSingle.IsChecked == true)
             {
                 string temp_text = ComboBoxSingleObject.Text.Trim();
@@ -82,7 +81,7 @@ namespace BridaVio
                     temp_text.Contains("*") ||
                     temp_text.Contains(" "))
                 {
-                    System.Windows.MessageBox.Show(MyMainWindow.gls("Object name - not allowed characters: < > ? \" | \\ / * (blank)"));
+                    System.Windows.MessageBox.Show(myMainWindow.gls("Object name - not allowed characters: < > ? \" | \\ / * (blank)"));
                     return;
                 }
 
@@ -100,13 +99,13 @@ namespace BridaVio
                 // rely on this check coming first.
                 if (!isNumeric(TextBoxCount.Text, System.Globalization.NumberStyles.Integer))
                 {
-                    System.Windows.MessageBox.Show(MyMainWindow.gls("Please enter value in the range 1-255."));
+                    System.Windows.MessageBox.Show(myMainWindow.gls("Please enter value in the range 1-255."));
                     return;
                 }
                 // Range mode accepts a host count from 1 to 255 inclusive.
                 if (Int32.Parse(TextBoxCount.Text) > 255 || Int32.Parse(TextBoxCount.Text) < 1)
                 {
-                    System.Windows.MessageBox.Show(MyMainWindow.gls("Please enter value in the range 1-255."));
+                    System.Windows.MessageBox.Show(myMainWindow.gls("Please enter value in the range 1-255."));
                     return;
                 }
 
@@ -133,7 +132,7 @@ namespace BridaVio
                 // always covers at least two numbers.
                 if (Int32.Parse(TextBoxVariableCountsFrom.Text.Trim()) >= Int32.Parse(TextBoxVariableCountsTo.Text.Trim()))
                 {
-                    MessageBox.Show(MyMainWindow.gls("'from' must be less than 'to'."));
+                    MessageBox.Show(myMainWindow.gls("'from' must be less than 'to'."));
                     return;
                 }
 
@@ -141,7 +140,7 @@ namespace BridaVio
                 // label here means no '#' was found in the pattern text.
                 if (LabelMyVariable.Content.ToString() == "")
                 {
-                    System.Windows.MessageBox.Show(MyMainWindow.gls("Placeholder # missing in Hostname."));
+                    System.Windows.MessageBox.Show(myMainWindow.gls("Placeholder # missing in Hostname."));
                     return;
                 }
             }

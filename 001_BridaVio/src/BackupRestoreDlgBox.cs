@@ -27,7 +27,6 @@ namespace BridaVio {
         /// </summary>
         private void ButtonBackup_Click(object sender, RoutedEventArgs e) {
             Microsoft.Win32.SaveFileDialog dlgx = new Microsoft.Win32.SaveFileDialog();
-            MainWindow myMainWindow = (MainWindow)Application.Current.MainWindow;
             DateTime t = DateTime.Now;
             string date = t.ToShortDateString();
             date = myMainWindow.ReplaceSlashByMinus(date);
@@ -194,7 +193,6 @@ namespace BridaVio {
         }
 
         private void TextBlockLinkManualBackups_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
-            MainWindow myMainWindow = (MainWindow)Application.Current.MainWindow;
             // Any language other than "german" gets the English page.
             if (myMainWindow.gl_language == "german") {
                 System.Diagnostics.Process.Start("http://www.support-de.example/ManuelleBackups.html");

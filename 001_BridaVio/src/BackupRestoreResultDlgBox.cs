@@ -19,7 +19,6 @@ namespace BridaVio {
         }
 
         private void TextBlockManualBackup_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
-            MainWindow myMainWindow = (MainWindow)Application.Current.MainWindow;
             // Any language other than "german" gets the English page.
             if (myMainWindow.gl_language == "german") {
                 System.Diagnostics.Process.Start("http://www.support-de.example/manuelle-backups.html");

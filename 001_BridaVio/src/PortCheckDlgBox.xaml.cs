@@ -200,7 +200,6 @@ namespace BridaVio
 
 		private void ButtonComandline_Click(object sender, RoutedEventArgs e)
 		{
-			MainWindow myMainWindow = (MainWindow)Application.Current.MainWindow;
 
             // /k keeps the console open after PortCheck.exe exits; the path is quoted so owndir
             // may contain spaces.

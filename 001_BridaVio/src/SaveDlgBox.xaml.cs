@@ -70,7 +70,6 @@ namespace BridaVio
 		/// </summary>
 		private void ButtonSnapshotFolder_Click(object sender, RoutedEventArgs e)
 		{
-			MainWindow myMainWindow = (MainWindow)Application.Current.MainWindow;
 			myMainWindow.StartProcess("explorer.exe", myMainWindow.localappdata + "\\Snapshots", false);
 		}
 	}
