@@ -465,7 +465,7 @@ namespace BridaVio
         {
             // The German help page opens only when gl_language is exactly "german". Any other
             // value opens the English page in the default browser.
-            if (((MainWindow)System.Windows.Application.Current.MainWindow).gl_language == "german")
+            if (myMainWindow.gl_language == "german")
             {
                 System.Diagnostics.Process.Start("http://de.vendor-site.example/objekte-hinzufuegen.html");
             }

@@ -192,7 +192,7 @@ namespace BridaVio
 
 		private void TextBlockPortCheck_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			if (((MainWindow)Application.Current.MainWindow).gl_language == "german")
+			if (myMainWindow.gl_language == "german")
 				System.Diagnostics.Process.Start("http://www.sockettester-de.example");
 			else
 				System.Diagnostics.Process.Start("http://www.sockettester.example");	 

@@ -67,7 +67,7 @@ namespace BridaVio
 
         private void TextBlockSendConfig_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (((MainWindow)Application.Current.MainWindow).gl_language == "german")
+            if (myMainWindow.gl_language == "german")
             {
                 System.Diagnostics.Process.Start("https://www.help-de.example/konfiguration-senden.html");
             }

@@ -127,7 +127,7 @@ namespace BridaVio
 
         private void TextBlockLearnMoreUserdefined_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (((MainWindow)Application.Current.MainWindow).gl_language == "german")
+            if (myMainWindow.gl_language == "german")
             {
                 System.Diagnostics.Process.Start("http://www.help-de.example/benutzerdefinierte-aktionen.html");
             }

@@ -195,7 +195,7 @@ namespace BridaVio
         {
             // The help page language follows the main window's gl_language. Any value other than
             // "german" opens the English page.
-            if (((MainWindow)Application.Current.MainWindow).gl_language == "german")
+            if (myMainWindow.gl_language == "german")
                 Process.Start("http://www.help-de.example/benutzerdefinierte-aktionen.html");
             else
                 Process.Start("http://www.help-en.example/userdefined-actions.html");
