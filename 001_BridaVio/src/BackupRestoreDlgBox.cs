@@ -129,23 +129,23 @@ namespace BridaVio {
                     ((System.Windows.Threading.DispatcherTimer)sender).Stop();
                     myMainWindow.BackupNowZip(gl_timestamp, gl_backup_file);
                     TextBoxBackupRunning.Visibility = Visibility.Hidden;
-                    var proc = new BackupRestoreResultDlgBox(gl_backup_file);
-                    proc.Title = myMainWindow.gls("Backup successful");
-                    proc.LabelHeadline.Content = myMainWindow.gls("Backup successful");
-                    proc.TextBoxResult.Text = myMainWindow.gls("The backup of the BridaVio configuration was successful.");
-                    proc.TextBlockOpenExplorer.Text = myMainWindow.gls("Show backup in Explorer");
-                    proc.TextBlockManualBackup.Text = myMainWindow.gls("Performing manual backups and restores");
-                    proc.TextBlockManualBackup.Visibility = Visibility.Hidden;
+                    var resultDlgBox = new BackupRestoreResultDlgBox(gl_backup_file);
+                    resultDlgBox.Title = myMainWindow.gls("Backup successful");
+                    resultDlgBox.LabelHeadline.Content = myMainWindow.gls("Backup successful");
+                    resultDlgBox.TextBoxResult.Text = myMainWindow.gls("The backup of the BridaVio configuration was successful.");
+                    resultDlgBox.TextBlockOpenExplorer.Text = myMainWindow.gls("Show backup in Explorer");
+                    resultDlgBox.TextBlockManualBackup.Text = myMainWindow.gls("Performing manual backups and restores");
+                    resultDlgBox.TextBlockManualBackup.Visibility = Visibility.Hidden;
                     // Success is judged only by whether the chosen zip exists afterwards; a file
                     // already present at that path before the backup would also count as success.
                     if(!System.IO.File.Exists(gl_backup_file)) {
-                        proc.Title = myMainWindow.gls("Backup failed");
-                        proc.LabelHeadline.Content = myMainWindow.gls("Backup failed");
-                        proc.TextBoxResult.Text = myMainWindow.gls("The backup failed. You have the option of performing a manual backup.");
-                        proc.TextBlockManualBackup.Visibility = Visibility.Visible;
-                        proc.TextBlockOpenExplorer.Visibility = Visibility.Hidden;
+                        resultDlgBox.Title = myMainWindow.gls("Backup failed");
+                        resultDlgBox.LabelHeadline.Content = myMainWindow.gls("Backup failed");
+                        resultDlgBox.TextBoxResult.Text = myMainWindow.gls("The backup failed. You have the option of performing a manual backup.");
+                        resultDlgBox.TextBlockManualBackup.Visibility = Visibility.Visible;
+                        resultDlgBox.TextBlockOpenExplorer.Visibility = Visibility.Hidden;
                     }
-                    proc.ShowDialog();
+                    resultDlgBox.ShowDialog();
                     DialogResult = true;
                 }
             }
@@ -162,22 +162,22 @@ namespace BridaVio {
                 myMainWindow.gl_RestoreSuccess = false;
                 myMainWindow.RestoreNowZip(gl_restore_file);
                 
-                var proc = new BackupRestoreResultDlgBox("");
-                proc.Title = myMainWindow.gls("Restore successful");
-                proc.LabelHeadline.Content = myMainWindow.gls("Restore successful");
-                proc.TextBoxResult.Text = myMainWindow.gls("Configuration files and settings have been successfully restored.");
-                proc.TextBlockManualBackup.Visibility = Visibility.Hidden;
-                proc.TextBlockOpenExplorer.Visibility = Visibility.Hidden;
+                var resultDlgBox = new BackupRestoreResultDlgBox("");
+                resultDlgBox.Title = myMainWindow.gls("Restore successful");
+                resultDlgBox.LabelHeadline.Content = myMainWindow.gls("Restore successful");
+                resultDlgBox.TextBoxResult.Text = myMainWindow.gls("Configuration files and settings have been successfully restored.");
+                resultDlgBox.TextBlockManualBackup.Visibility = Visibility.Hidden;
+                resultDlgBox.TextBlockOpenExplorer.Visibility = Visibility.Hidden;
                 if (!myMainWindow.gl_RestoreSuccess) {
-                    proc.Title = myMainWindow.gls("Restore failed");
-                    proc.LabelHeadline.Content = myMainWindow.gls("Restore failed");
-                    proc.TextBoxResult.Text = myMainWindow.gls("The restore failed. Please choose another file or perform a manual restore.");
-                    proc.TextBlockManualBackup.Visibility = Visibility.Visible;
-                    proc.TextBlockOpenExplorer.Visibility = Visibility.Hidden;
+                    resultDlgBox.Title = myMainWindow.gls("Restore failed");
+                    resultDlgBox.LabelHeadline.Content = myMainWindow.gls("Restore failed");
+                    resultDlgBox.TextBoxResult.Text = myMainWindow.gls("The restore failed. Please choose another file or perform a manual restore.");
+                    resultDlgBox.TextBlockManualBackup.Visibility = Visibility.Visible;
+                    resultDlgBox.TextBlockOpenExplorer.Visibility = Visibility.Hidden;
                 }
                 TextBoxBackupRunning.Visibility = Visibility.Hidden;
                 TextBoxRestoreRunning.Visibility = Visibility.Hidden;
-                proc.ShowDialog();
+                resultDlgBox.ShowDialog();
 
                 // Reloads options and rebuilds menus and user actions so restored settings take
                 // effect without restarting; this runs after the result dialog closes, whether the
