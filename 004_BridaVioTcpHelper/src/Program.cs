@@ -98,8 +98,7 @@ namespace BridaVioTcpHelper
 
 
             // loop forever
-            int ii = 0;
-            int ij = 0;
+            int loopCounter = 0;
             while (true)
             {
                 if (gl_LogLevel > 1) logg("BridaVioHelper DebugPoint5");
@@ -125,7 +124,7 @@ namespace BridaVioTcpHelper
 
 
 
-                    System.Console.WriteLine(ij.ToString());
+                    System.Console.WriteLine(loopCounter.ToString());
 
                     // A paused state keeps the helper alive, but no pings are sent.
                     if (File.Exists(BridaVioPath + "\\temp\\_running.flag"))
@@ -152,7 +151,7 @@ namespace BridaVioTcpHelper
 
 
 
-                    ij++;
+                    loopCounter++;
 
 
                 }
@@ -167,8 +166,6 @@ namespace BridaVioTcpHelper
 
 
 
-                ii++;
-                if (ii > 5) ii = 0;
 
             } // while(true)
 
